@@ -1,0 +1,11 @@
+using Message;
+
+/// <summary>
+/// 説明記述管理
+/// </summary>
+public class DescriptionList
+{
+	public	string desc_;					//! 内容文
+	public	string id_;					//! idまたは名前
+
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public enum SavedAssetbundle{
+	resources_image, staff_image
+}
