@@ -9,6 +9,7 @@ public class AreaScroll : MonoBehaviour {
 		kStart,
 		kDraging,
 		kEnd,
+		None = kNone,
 	}
 
 	public event System.Action<Vector3> OnScroll;

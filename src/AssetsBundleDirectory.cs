@@ -15,6 +15,7 @@ public class AssetsBundleDirectory
         Seane,
         Staff,
         Resources,
+        rzsy6mce97sx,
     };
 
     //ロード待ちに発行しないとグラフィック保存先パスがおかしくなる問題があるのでリストで同時発行

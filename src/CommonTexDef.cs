@@ -52,6 +52,14 @@ public enum CollectionSystemTypeKeyName : long
 	plant_2006			= 106,
 	plant_2007			= 107,
 	marker_delivery		= 130,
+	target				= 0,
+	huge_animal			= 1,
+	small_animal		= 12,
+	metal_deposit		= resource_c_metal,
+	sub_soil_web		= resource_m_metal,
+	process_metal		= resource_p_metal,
+	crude_oil			= resource_fuel,
+	biological_resource_spore = resource_bio,
 }
 
 
@@ -130,6 +138,8 @@ public enum PlayerIconKeyName
 	marker_info_player = 0,
 	marker_ene_dd,
 	marker_chara_eli = 4,
+	kMe = 2,
+	kNavigation = 3,
 }
 #endregion
 
@@ -221,6 +231,30 @@ public enum MotherBaseMapCommonData{
 
 #region map 部分 
 
+/// <summary>AreaStatus.map_quality__name_footer の添字</summary>
+public enum MapQualityKind
+{
+	QUALITY_HIGH,
+	QUALITY_NORMAL,
+	QUALITY_LOW
+}
+
+/// <summary>スケルトンUIのトグル番号 (SkeletonIcon の Icon_List_ の並び)</summary>
+public enum skeletonIconKind
+{
+	takeMyTime,
+	Player_Chase_Change,
+	Map_Change,
+	quiet
+}
+
+/// <summary>MapIconManage.icon_position_heli_and_quiet の添字</summary>
+public enum ICON_ORDER
+{
+	HELI,
+	QUIET
+}
+
 public enum MapAreaType
 {
 	kQubaBase,
@@ -228,7 +262,8 @@ public enum MapAreaType
 	kMafr,
 	kFlyk,
 	kMyBase,
-	kNon
+	kNon,
+	kAHDS = kAfgh
 }
 
 public enum MapType
@@ -244,7 +279,8 @@ public enum RadarMapType
 	kAreat,
 	kDeath,
 	kPhoto,
-	kEnd
+	kEnd,
+	kMax = kEnd
 }
 
 public enum HeatMapType

@@ -57,6 +57,15 @@ public class MissionTaskInfo
 /// </summary>
 public class MissionImageInfo
 {
+	/// <summary>flag_ のビット: 左下/右上の顔写真と, それが基地スタッフ (staff_image) のものか</summary>
+	public enum MissionImageKind
+	{
+		kStaff0 = 1,
+		kStaff1 = 2,
+		kStaff0Mb = 4,
+		kStaff1Mb = 8,
+	}
+
 	public int 		flag_ ;
 	
 	public ulong	stf1_ ;

@@ -5,8 +5,6 @@ using UnityEngine;
 using TPP;
 using TPP.MB;
 using MiniJSON;
-using dropWeaponInfo = StageDropWeaponInfo.DropWeaponInfo;
-using dropMobileInfo = StageDropMobileInfo.DropInfo;
 
 /// <summary>
 /// Status values from OTHER_INFO. A missing "msnTime" or "time" key is stored as -1 and a missing

@@ -11,5 +11,6 @@ public enum ConstructDataType{
 	/// <summary>
 	/// NONE is last, at 7, so a default value is PLANT_HQ, not NONE.
 	/// </summary>
-	NONE
+	NONE,
+	PLANT_LAYOUT_DATA = PLANT_HQ
 }

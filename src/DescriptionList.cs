@@ -1,4 +1,3 @@
-using Message;
 
 /// <summary>
 /// 説明記述管理

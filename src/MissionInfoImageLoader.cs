@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using TPP.MB;
-using dropWeaponInfo = StageDropWeaponInfo.DropWeaponInfo;
-using dropMobileInfo = StageDropMobileInfo.DropInfo;
 
 //!　ミッション情報用イメージ保持クラス　
 

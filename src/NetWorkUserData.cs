@@ -4,7 +4,6 @@ using System.IO;
 using System.Collections;
 using System;
 using System.Security.Cryptography;
-using PlayDataProtocol;
 using Ionic.Zip;
 using Ionic.Zlib;
 

@@ -1,4 +1,3 @@
-using TppDefine;
 	
 public enum PartsViewState
 {

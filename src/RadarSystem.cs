@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 
 using MiniJSON;
-using Companion;
+using static Companion;
 
 public class RadarSystem : MonoBehaviour
 {

@@ -58,7 +58,7 @@ public class SceneDeployment : SceneBase
 		// The result callback is empty, so success and failure are treated the same here.
 		StartCoroutine(network_user_data.CMD_GET_LEAGUE_RESULT((bool b)=>
 		{ 
-		}));
+		}, null));
 	}
 
 	protected override void Update()

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using TPP.MB;
-using TPP.Network;
 using UnityEngine;
 using TPP.MB.Unity;
 

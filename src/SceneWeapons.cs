@@ -1,6 +1,5 @@
 using TPP.MB;
 using TPP.MB.Unity;
-using TPP.Network;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using TppNetWork;
 
 public enum SimpleSecurityType
 {
@@ -10,5 +9,6 @@ public enum SimpleSecurityType
     /// <summary>
     /// MAX aliases BEST (4) and is not a separate level, so a loop up to MAX includes BEST.
     /// </summary>
-    MAX = BEST
+    MAX = BEST,
+    HIGH = BEST
 }

@@ -3,6 +3,17 @@ using System.Collections.Generic;
 
 // ミッション スキル ウィンドウ管理
 public class SkillWindow : MonoBehaviour {
+	/// <summary>SkillItem.SetTexture に渡すテクスチャ番号</summary>
+	enum SkillTexture {
+		eSkillCombat,
+		eSkillDevelop,
+		eSkillBaseDev,
+		eSkillSupport,
+		eSkillMedical,
+		eSkillSpy,
+		eDevelopPart,
+	}
+
 	[SerializeField,Tooltip("スキル表示をするためのpurefabを設定してください")]
 	GameObject prefab_ = null;
 	[SerializeField, Tooltip("スキルオブジェクトを配置するためのオブジェクトを設定してください")]

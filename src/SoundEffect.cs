@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mml;
 
 public enum SoundEffect : int
 {

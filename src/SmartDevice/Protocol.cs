@@ -3,7 +3,6 @@ using System.Text;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Runtime.InteropServices;
-using Mono.Xml;
 using UnityEngine;
 
 namespace SmartDevice {

@@ -24,15 +24,10 @@ namespace TPP.MB
 		private static extern void NtvSetResourceProcessingCount(byte resourceId, int processingCount);
 		[DllImport("mgsvtppnative", EntryPoint="NtvAddResourceProcessingCount")]
 		private static extern void NtvAddResourceProcessingCount(byte resourceId, int addProcessingCount);
-		/// <summary>
-		/// SizeParamIndex = 1 points at a parameter this signature does not declare, so the native
-		/// side is handed only the array pointer and no length. The managed buffer size is what
-		/// limits the write.
-		/// </summary>
 		[DllImport("mgsvtppnative", EntryPoint="NtvGetAllResourceUsableCount")]
-		private static extern byte NtvGetAllResourceUsableCount([MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1), Out] int[] outResources);
+		private static extern byte NtvGetAllResourceUsableCount([MarshalAs(UnmanagedType.LPArray), Out] int[] outResources);
 		[DllImport("mgsvtppnative", EntryPoint="NtvGetAllMaterialProcessingCount")]
-		private static extern byte NtvGetAllMaterialProcessingCount([MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1), Out] int[] outResources);
+		private static extern byte NtvGetAllMaterialProcessingCount([MarshalAs(UnmanagedType.LPArray), Out] int[] outResources);
 		[DllImport("mgsvtppnative", EntryPoint="NtvCanPayResourceCost")]
 		private static extern bool NtvCanPayResourceCost(byte resourceId, int resourceCount);
 		[DllImport("mgsvtppnative", EntryPoint="NtvPayResourceCost")]

@@ -196,7 +196,21 @@ public enum ClusterCategory : byte {
     CLUSTER_CATEGORY_SPY,
     CLUSTER_CATEGORY_MEDICAL,
     CLUSTER_CATEGORY_COUNT_MAX,
-    CLUSTER_CATEGORY_INVALID = 255
+    CLUSTER_CATEGORY_INVALID = 255,
+    CLUSTER_CATEGORY_MAX = CLUSTER_CATEGORY_COUNT_MAX,
+    MAIN = CLUSTER_CATEGORY_COMMAND,
+    CLUSTER_CATEGORY_SPECIAL = CLUSTER_CATEGORY_BASE_DEV,
+    CLUSTER_CATEGORY_SPARE = CLUSTER_CATEGORY_SPY
+}
+///<summary>cluster_param の並び (ClusterCategory と同じ)</summary>
+public enum ClusterArrayIndex {
+    CLUSTER_ARRAY_INDEX_COMMAND,
+    CLUSTER_ARRAY_INDEX_COMBAT,
+    CLUSTER_ARRAY_INDEX_DEVELOP,
+    CLUSTER_ARRAY_INDEX_SPECIAL,
+    CLUSTER_ARRAY_INDEX_SUPPORT,
+    CLUSTER_ARRAY_INDEX_SPARE,
+    CLUSTER_ARRAY_INDEX_MEDICAL
 }
 ///<summary>クラスターランク</summary>
 public enum ClusterGrade : byte {
@@ -228,7 +242,8 @@ public enum PlatformId : byte {
     PLATFORM_ID_COMMON2,
     PLATFORM_ID_COMMON3,
     PLATFORM_ID_COUNT_MAX,
-    PLATFORM_ID_INVALID = 255
+    PLATFORM_ID_INVALID = 255,
+    PLATFORM_ID_NUM = PLATFORM_ID_COUNT_MAX
 }
 ///<summary>FOBセクションランク</summary>
 public enum SectionFuncRank : byte {
@@ -263,6 +278,7 @@ public enum Section : byte {
     /// SECTION_COUNT_MAX, which is 11.
     /// </summary>
     SECTION_INVALID = 15,
+    SECTION_MOTHER = SECTION_WAIT,
 }
 ///<summary>mother/fobBaseフロア拡張id</summary>
 public enum SpecialPlatformStep : byte {
@@ -271,6 +287,30 @@ public enum SpecialPlatformStep : byte {
     SPECIAL_PLATFORM_STEP3,
     SPECIAL_PLATFORM_STEP4,
     SPECIAL_PLATFORM_COUNT_MAX
+}
+
+/// <summary>
+/// The uint takes bytes 0 to 3, and the seven counts follow at offsets 4 to 10, each limited to 0
+/// to 255.
+/// </summary>
+[StructLayout(LayoutKind.Explicit)]
+public struct SpecialPlatformParams {
+    [FieldOffset(0)]
+    public uint m_mbmSecurityPlatformCautionAreaSvar;
+    [FieldOffset(4)]
+    public byte m_mbmSecurityPlatformSoldierCount;
+    [FieldOffset(5)]
+    public byte m_mbmSecurityPlatformIrSensorCount;
+    [FieldOffset(6)]
+    public byte m_mbmSecurityPlatformAntitheftCount;
+    [FieldOffset(7)]
+    public byte m_mbmSecurityPlatformCameraCount;
+    [FieldOffset(8)]
+    public byte m_mbmSecurityPlatformDecoyCount;
+    [FieldOffset(9)]
+    public byte m_mbmSecurityPlatformMineCount;
+    [FieldOffset(10)]
+    public byte m_mbmSecurityPlatformUavCount;
 }
 
 } // End of namespace TPP.MB
@@ -319,29 +359,6 @@ public struct CommandClusterBuildParam {
     public byte m_addSecurityLimit;
 }
 
-/// <summary>
-/// The uint takes bytes 0 to 3, and the seven counts follow at offsets 4 to 10, each limited to 0
-/// to 255.
-/// </summary>
-[StructLayout(LayoutKind.Explicit)]
-public struct SpecialPlatformParams {
-    [FieldOffset(0)]
-    public uint m_mbmSecurityPlatformCautionAreaSvar;
-    [FieldOffset(4)]
-    public byte m_mbmSecurityPlatformSoldierCount;
-    [FieldOffset(5)]
-    public byte m_mbmSecurityPlatformIrSensorCount;
-    [FieldOffset(6)]
-    public byte m_mbmSecurityPlatformAntitheftCount;
-    [FieldOffset(7)]
-    public byte m_mbmSecurityPlatformCameraCount;
-    [FieldOffset(8)]
-    public byte m_mbmSecurityPlatformDecoyCount;
-    [FieldOffset(9)]
-    public byte m_mbmSecurityPlatformMineCount;
-    [FieldOffset(10)]
-    public byte m_mbmSecurityPlatformUavCount;
-}
 
 /// <summary>
 /// There are seven rate bytes, one for each SectionFuncRank from F to S and in that order. NONE has
@@ -539,7 +556,11 @@ public enum StaffSectionRank : byte {
     STAFF_SECTION_RANK_S,
     STAFF_SECTION_RANK_SP,
     STAFF_SECTION_RANK_SPP,
-    STAFF_SECTION_RANK_INVALID
+    STAFF_SECTION_RANK_INVALID,
+    STAFF_SECTION_RANK_WITH_COMMISSION = STAFF_SECTION_RANK_INVALID,
+    BLANK = STAFF_SECTION_RANK_INVALID,
+    /// <summary>The lowest rank the staff view counts down to; its byte loops stop here.</summary>
+    STAFF_SECTION_RANK_NOPLAN = STAFF_SECTION_RANK_F
 }
 
 ///<summary>カラーID</summary>
@@ -588,6 +609,9 @@ public enum BaseId : byte {
     BASE_ID_FOB4,
     BASE_ID_COUNT_MAX,
     BASE_ID_INVALID = 255,
+    BASE_ID_MOTHER = BASE_ID_MOTHER_BASE,
+    BASE_ID_FOB_MAX = BASE_ID_COUNT_MAX,
+    BASE_ID_NONE = BASE_ID_INVALID,
 }
 
 ///<summary>リソースカテゴリー</summary>
@@ -637,6 +661,7 @@ public enum SecuritySoldierEquipRange : byte {
     SECURITY_SOLDIER_EQUIP_MIDDLE_RANGE,
     SECURITY_SOLDIER_EQUIP_LONG_RANGE,
     SECURITY_SOLDIER_EQUIP_RANGE_COUNT_MAX,
+    SECURITY_SOLDIER_EQUIP_NORMAL_RANGE = SECURITY_SOLDIER_EQUIP_MIDDLE_RANGE,
 }
 public enum ImportantCautionArea : byte {
     /// <summary>
