@@ -44,6 +44,8 @@ public class TitleSeaneManager : MonoBehaviour {
 				TPPSetting setting =Common.Instance().setting;
 				setting.agreed_ = agreement = agreement_;
 				setting.Save();
+				Common.Instance().gamedata.agreement = agreement;
+				Common.Instance().GetManager<SaveManager>().DoSave();
 
 				//ホーム画面から来た時の対策
 				if(agreement == false)

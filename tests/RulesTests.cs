@@ -11,7 +11,7 @@ using Xunit;
 
 // The rules plugin keeps global state: every test that touches it joins this collection, so none
 // of them run at the same time, and each begins the mother base again as the app's start does.
-[Collection("native")]
+[Collection("engine")]
 public class RulesTests
 {
 	// Each test starts as Common's start does: MotherBaseSystemManager.OnStart begins the mother base

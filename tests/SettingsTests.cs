@@ -1,5 +1,6 @@
 using Xunit;
 
+[Collection("engine")]
 public class SettingsTests
 {
 	[Fact]

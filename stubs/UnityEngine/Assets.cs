@@ -8,37 +8,51 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        // The player's table of prefabs, by Resources path.
-        internal static Func<string, GameObject> prefabs;
-        static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+        // The host's prefabs by path (EngineHost.PrefabProvider, asked once per path).
+        internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        static readonly string[] textExtensions = { ".txt", ".json", ".xml", ".bytes", ".csv", ".html", ".htm", ".yaml", ".fnt" };
+        static bool IsText(string file) { return Array.IndexOf(textExtensions, Path.GetExtension(file).ToLowerInvariant()) >= 0; }
+        static TextAsset Text(string file) { return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) }; }
+        static string[] Files(string dir, SearchOption option)
+        {
+            if (!Directory.Exists(dir)) return new string[0];
+            var files = Directory.GetFiles(dir, "*", option);
+            Array.Sort(files, StringComparer.Ordinal);
+            return files;
+        }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        // A file under Resources/ is a TextAsset, a prefab comes from the player's table, any other asset is a blank one.
+        // A text file under EngineHost.ResourcesPath is a TextAsset, a GameObject is the host's prefab, any other asset is a blank one.
         public static Object Load(string path, Type type)
         {
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
-                var dir = Path.GetDirectoryName(Path.Combine(Root, path));
-                if (Directory.Exists(dir))
-                    foreach (var file in Directory.GetFiles(dir, Path.GetFileName(path) + ".*"))
-                        return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+                foreach (var file in Files(Path.GetDirectoryName(Path.Combine(EngineHost.ResourcesPath, path)), SearchOption.TopDirectoryOnly))
+                    if (IsText(file) && Path.GetFileNameWithoutExtension(file) == Path.GetFileName(path)) return Text(file);
+                if (type == typeof(TextAsset)) return null;
             }
-            if (type.IsAssignableFrom(typeof(GameObject)))
-                return prefabs?.Invoke(path);
-            if (type == typeof(TextAsset)) return null;
+            if (type.IsAssignableFrom(typeof(GameObject))) return Prefab(path);
             return Blank(type, Path.GetFileName(path));
         }
+        // Built by the host in the asset scope: a prefab is not in the scene and gets no life cycle.
+        static GameObject Prefab(string path)
+        {
+            if (prefabs.TryGetValue(path, out var prefab)) return prefab;
+            EngineHost.assetScope++;
+            try { prefab = EngineHost.PrefabProvider?.Invoke(path); }
+            catch (Exception e) { Debug.LogException(e); }
+            finally { EngineHost.assetScope--; }
+            if (prefab == null) Debug.Log("prefab " + path + ": none");
+            return prefabs[path] = prefab;
+        }
+        // Every asset of the type in the folder and below it: text files as TextAssets, other files as blank assets.
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            var dir = Path.Combine(Root, path);
             var found = new List<T>();
-            if (Directory.Exists(dir))
-                foreach (var file in Directory.GetFiles(dir))
-                {
-                    var name = Path.GetFileNameWithoutExtension(file);
-                    found.Add(typeof(T) == typeof(TextAsset) ? (T)(Object)new TextAsset(File.ReadAllBytes(file)) { name = name } : (T)Blank(typeof(T), name));
-                }
+            foreach (var file in Files(Path.Combine(EngineHost.ResourcesPath, path), SearchOption.AllDirectories))
+                if (IsText(file) == (typeof(T) == typeof(TextAsset)))
+                    found.Add((T)(IsText(file) ? Text(file) : Blank(typeof(T), Path.GetFileNameWithoutExtension(file))));
             return found.ToArray();
         }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
@@ -55,6 +69,7 @@ namespace UnityEngine
     {
         readonly byte[] data;
         internal TextAsset(byte[] data) { this.data = data; }
+        public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text)) { }
         public byte[] bytes { get { return data; } }
         public string text { get { using (var reader = new StreamReader(new MemoryStream(data))) return reader.ReadToEnd(); } }
     }

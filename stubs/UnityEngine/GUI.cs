@@ -5,13 +5,17 @@ namespace UnityEngine
 {
     public static class GUI
     {
-        // The label of the button the player presses; the button of that label reports the press once.
-        internal static string pressedButton;
+        // The host's hook: in the next OnGUI pass the button with that label reports one press.
+        public static void Click(string label) { nextClick = label; }
+        static string nextClick, click;
+        internal static void BeginPass() { click = nextClick; nextClick = null; }
+        internal static void EndPass() { click = null; }
+
         public static Color color = Color.white;
         public static bool Button(Rect position, string text)
         {
-            if (pressedButton == null || pressedButton != text) return false;
-            pressedButton = null;
+            if (click == null || click != text) return false;
+            click = null;
             return true;
         }
         public static void Box(Rect position, string text) { }

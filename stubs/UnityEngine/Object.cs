@@ -9,13 +9,13 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        static readonly List<Object> pendingDestroy = new List<Object>();
+        internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static readonly List<GameObject> allGameObjects = new List<GameObject>();
         internal static readonly HashSet<GameObject> keptOnLoad = new HashSet<GameObject>();
 
         int id = ++nextId;
         string objectName = "";
-        internal bool destroyed;
+        internal bool destroyed, dying;
 
         public string name { get { return GetName(); } set { SetName(value); } }
         public HideFlags hideFlags { get; set; }
@@ -35,14 +35,17 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        // Destroy is deferred to the end of the frame: the player calls DestroyPending then.
+        // Destroy is deferred to the end of the frame (EngineHost.Frame); DestroyImmediate is not.
         public static void Destroy(Object obj) { if (!IsNull(obj) && !pendingDestroy.Contains(obj)) pendingDestroy.Add(obj); }
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
         internal static void DestroyPending()
         {
-            var list = pendingDestroy.ToArray();
-            pendingDestroy.Clear();
-            foreach (var o in list) if (!IsNull(o)) o.DestroyNow();
+            while (pendingDestroy.Count > 0)
+            {
+                var o = pendingDestroy[0];
+                pendingDestroy.RemoveAt(0);
+                if (!IsNull(o)) o.DestroyNow();
+            }
         }
         internal virtual void DestroyNow() { destroyed = true; }
 
@@ -52,40 +55,51 @@ namespace UnityEngine
             if (go != null) keptOnLoad.Add(go.transform.root.gameObject);
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static Object Instantiate(Object original)
+        // The components of a type on the active objects of the scene (prefabs are not in it).
+        public static T FindObjectOfType<T>() where T : Object { var all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }
+        public static T[] FindObjectsOfType<T>() where T : Object
         {
+            var found = new List<T>();
+            foreach (var go in allGameObjects)
+                if (go.activeInHierarchy)
+                    foreach (var c in go.components) if (c is T t && !c.destroyed) found.Add(t);
+            return found.ToArray();
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+        public static Object Instantiate(Object original) { return Instantiate(original, null, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, (Vector3?)position, rotation); }
+
+        // A deep copy of the object tree: every field of every component (private ones too, up the class
+        // chain); references to objects inside the tree, also in lists and arrays, point at the copies.
+        // Awake/OnEnable run on the copy once it is whole, as in Unity.
+        static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+        {
+            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var go = original as GameObject ?? (original as Component)?.gameObject;
             if (go == null) return original.Copy();
             var map = new Dictionary<Object, Object>();
             var clone = CloneTree(go.transform, null, map);
-            foreach (var pair in map) if (pair.Key is Component) CopySerialized(pair.Key, pair.Value, map);
+            foreach (var pair in map)
+                if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
             clone.name = go.name + "(Clone)";
-            clone.transform.position = go.transform.position;
-            clone.transform.rotation = go.transform.rotation;
+            clone.transform.position = position ?? go.transform.position;
+            clone.transform.rotation = rotation ?? go.transform.rotation;
+            if (clone.activeInHierarchy) EngineHost.Enable(clone);
             return original is GameObject ? clone : map[original];
         }
         internal virtual Object Copy()
         {
             var copy = (Object)MemberwiseClone();
             copy.id = ++nextId;
-            copy.destroyed = false;
+            copy.destroyed = copy.dying = false;
             return copy;
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            var o = Instantiate(original);
-            var t = (o as GameObject)?.transform ?? ((Component)o).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return o;
         }
 
         static GameObject CloneTree(Transform src, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.gameObject.name);
             var s = src.gameObject;
-            go.tag = s.tag; go.layer = s.layer; go.activeSelfFlag = s.activeSelf;
+            var go = new GameObject(s.name) { tag = s.tag, layer = s.layer, activeSelfFlag = s.activeSelf };
             map[s] = go;
             map[src] = go.transform;
             go.transform.SetParent(parent, false);
@@ -98,22 +112,16 @@ namespace UnityEngine
             return go;
         }
 
-        // Copies the serialized fields as Unity does (the engine's own components keep all their state):
-        // Object references inside the copied tree point at the copies.
-        static void CopySerialized(Object from, Object to, Dictionary<Object, Object> map)
+        // Events (delegates) are not copied: Unity never copies them either.
+        static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
         {
-            for (var t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            for (var t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (IsSerialized(f)) f.SetValue(to, CopyValue(f.GetValue(from), map));
-        }
-        static bool IsSerialized(FieldInfo f)
-        {
-            if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
-            return f.IsPublic || f.IsDefined(typeof(SerializeField), false) || f.DeclaringType.Assembly == typeof(Object).Assembly;
+                    if (!typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(to, CopyValue(f.GetValue(from), map));
+            if (from is Behaviour b) ((Behaviour)to).enabledFlag = b.enabledFlag;
         }
         static object CopyValue(object v, Dictionary<Object, Object> map)
         {
-            if (v == null || v is string || v.GetType().IsPrimitive || v.GetType().IsEnum) return v;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             if (v is Array a)
             {
@@ -121,19 +129,13 @@ namespace UnityEngine
                 for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), map), i);
                 return copy;
             }
-            var type = v.GetType();
-            if (v is IList list && type.IsGenericType)
+            if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
             {
-                var copy = (IList)Activator.CreateInstance(type);
+                var copy = (IList)Activator.CreateInstance(v.GetType());
                 foreach (var e in list) copy.Add(CopyValue(e, map));
                 return copy;
             }
-            if (type.IsValueType || !type.IsSerializable) return v;
-            var c = Activator.CreateInstance(type, true);
-            for (var t = type; t != null && t != typeof(object); t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (IsSerialized(f)) f.SetValue(c, CopyValue(f.GetValue(v), map));
-            return c;
+            return v;
         }
     }
 
@@ -141,6 +143,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfFlag = true;
+        // Made while the host builds a prefab (EngineHost asset scope): not in the scene, no life cycle.
+        internal readonly bool isAsset = EngineHost.assetScope > 0;
         public Transform transform { get; private set; }
         public string tag = "Untagged";
         public int layer;
@@ -151,7 +155,7 @@ namespace UnityEngine
             this.name = name;
             transform = new Transform();
             Attach(transform);
-            allGameObjects.Add(this);
+            if (!isAsset) allGameObjects.Add(this);
         }
 
         public GameObject gameObject { get { return this; } }
@@ -159,59 +163,74 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
         public bool activeSelf { get { return activeSelfFlag; } }
         public bool activeInHierarchy { get { return activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public void SetActive(bool value) { activeSelfFlag = value; }
+        // Awake/OnEnable or OnDisable run down the part of the tree whose activeInHierarchy changes.
+        public void SetActive(bool value)
+        {
+            if (activeSelfFlag == value) return;
+            bool was = activeInHierarchy;
+            activeSelfFlag = value;
+            if (was == activeInHierarchy || dying || destroyed) return;
+            if (value) EngineHost.Enable(this); else EngineHost.Disable(this);
+        }
 
         internal Component Attach(Component c) { c.gameObjectRef = this; components.Add(c); return c; }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type) { return Attach((Component)Activator.CreateInstance(type, true)); }
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (var t in r.types) if (GetComponent(t) == null) AddComponent(t);
+            var c = Attach((Component)Activator.CreateInstance(type, true));
+            if (c is MonoBehaviour mb && activeInHierarchy) EngineHost.Wake(mb);
+            return c;
+        }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.Find(c => type.IsInstanceOfType(c) && !c.destroyed); }
         public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
 
+        // By name, or by path "a/b/c" (a leading "/" anchors it at a root); active objects only.
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
+            var parts = name.Split('/');
+            bool rooted = name.StartsWith("/");
+            foreach (var go in allGameObjects)
             {
-                var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (var go in allGameObjects.ToArray())
-                    if (go.transform.parent == null && go.activeInHierarchy && go.name == parts[0])
-                    {
-                        var t = parts.Length == 1 ? go.transform : go.transform.Find(parts[1]);
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                return null;
+                if (!go.activeInHierarchy) continue;
+                var t = go.transform;
+                int i = parts.Length - 1;
+                for (; i >= (rooted ? 1 : 0) && t != null && t.name == parts[i]; i--) t = t.parent;
+                if (i < (rooted ? 1 : 0) && (!rooted || t == null)) return go;
             }
-            return allGameObjects.Find(go => !go.destroyed && go.activeInHierarchy && go.name == name);
+            return null;
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        // Calls the method of that name, private ones included, on every MonoBehaviour of the object.
+        // Calls the method of that name (0 or 1 parameter, private ones included) on every MonoBehaviour of the object.
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;
             foreach (var c in components.ToArray())
-                for (var t = c.GetType(); c is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType)
-                {
-                    var m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                    if (m == null) continue;
-                    m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
-                    received = true;
-                    break;
-                }
+                if (c is MonoBehaviour mb && !c.destroyed) received |= EngineHost.Message(mb, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         internal override void DestroyNow()
         {
-            foreach (var child in transform.children.ToArray()) child.gameObject.DestroyNow();
-            foreach (var c in components.ToArray()) c.destroyed = true;
+            if (dying || destroyed) return;
+            if (activeInHierarchy) EngineHost.Disable(this);
+            Release();
             transform.SetParent(null, false);
+        }
+        void Release()
+        {
+            dying = true;
+            foreach (var c in components.ToArray()) c.Release();
+            foreach (var child in transform.children.ToArray()) child.gameObject.Release();
             allGameObjects.Remove(this);
             keptOnLoad.Remove(this);
-            base.DestroyNow();
+            destroyed = true;
         }
     }
 
@@ -248,15 +267,33 @@ namespace UnityEngine
         internal override void DestroyNow()
         {
             if (this is Transform) { Debug.LogError("Destroying the transform component is not allowed."); return; }
+            if (dying || destroyed) return;
+            if (this is MonoBehaviour mb) EngineHost.Disable(mb);
+            Release();
             gameObjectRef.components.Remove(this);
-            base.DestroyNow();
+        }
+        // OnDestroy (if it woke), then its coroutines and invokes end.
+        internal void Release()
+        {
+            dying = true;
+            if (this is MonoBehaviour mb) EngineHost.Release(mb);
+            destroyed = true;
         }
     }
 
     public class Behaviour : Component
     {
-        bool enabledFlag = true;
-        public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
+        internal bool enabledFlag = true;
+        public bool enabled
+        {
+            get { return enabledFlag; }
+            set
+            {
+                if (enabledFlag == value) return;
+                enabledFlag = value;
+                if (this is MonoBehaviour mb) { if (value) EngineHost.Wake(mb); else EngineHost.Disable(mb); }
+            }
+        }
     }
 
     public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8 }
@@ -265,41 +302,31 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        // Coroutines and invokes recorded here are run by the player's frame loop.
-        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
-        internal sealed class PendingInvoke { public string method; public float time, repeatRate; }
+        // Life cycle state, kept by EngineHost: Awake called, Start called, OnEnable called last (not OnDisable).
+        internal bool awoken, started, onEnabled;
 
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            var co = new Coroutine(routine);
-            coroutines.Add(co);
-            return co;
-        }
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
-            for (var t = GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                var m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (m == null) continue;
-                var co = StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }));
-                co.methodName = methodName;
-                return co;
-            }
+            var m = EngineHost.Method(GetType(), methodName, value);
+            if (m != null && typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+                return EngineHost.StartCoroutine(this, (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }), methodName);
+            Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
-        public void StopCoroutine(IEnumerator routine) { coroutines.RemoveAll(c => c.routine == routine); }
-        public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => c.methodName == methodName); }
-        public void StopAllCoroutines() { coroutines.Clear(); }
+        // As Unity: an IEnumerator stops the coroutine running that very iterator; a name, those started by that name.
+        public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.routine == routine); }
+        public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.methodName == methodName); }
+        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
+        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            invokes.Add(new PendingInvoke { method = methodName, time = Time.time + time, repeatRate = repeatRate });
+            EngineHost.invokes.Add(new EngineHost.PendingInvoke { owner = this, method = methodName, time = Time.now + time, repeatRate = repeatRate, frame = Time.frameCount });
         }
-        public void CancelInvoke() { invokes.Clear(); }
-        public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
-        public bool IsInvoking(string methodName) { return invokes.Exists(i => i.method == methodName); }
+        public void CancelInvoke() { EngineHost.invokes.RemoveAll(i => i.owner == (object)this); }
+        public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
+        public bool IsInvoking(string methodName) { return EngineHost.invokes.Exists(i => i.owner == (object)this && i.method == methodName); }
     }
 
     public class ScriptableObject : Object
@@ -315,6 +342,7 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
+        // `parent =` keeps the world position, rotation and scale, as SetParent(p) does; SetParent(p, false) keeps the local ones.
         public Transform parent { get { return parentRef; } set { SetParent(value); } }
         internal Transform root { get { return parentRef == null ? this : parentRef.root; } }
         public int childCount { get { return children.Count; } }
@@ -326,14 +354,20 @@ namespace UnityEngine
         {
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
+            var go = gameObject;
+            bool wasActive = go.activeInHierarchy;
             parentRef?.children.Remove(this);
             parentRef = p;
             p?.children.Add(this);
-            if (!worldPositionStays) return;
-            position = pos;
-            rotation = rot;
-            var ps = p == null ? Vector3.one : p.lossyScale;
-            localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                var ps = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            if (wasActive == go.activeInHierarchy || go.dying || go.destroyed) return;
+            if (wasActive) EngineHost.Disable(go); else EngineHost.Enable(go);
         }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
@@ -382,7 +416,8 @@ namespace UnityEngine
             return new Vector3(Div(local.x, localScale.x), Div(local.y, localScale.y), Div(local.z, localScale.z));
         }
 
-        internal Transform Find(string path)
+        // A path of child names "a/b" below this one, inactive children included.
+        public Transform Find(string path)
         {
             var t = this;
             foreach (var part in path.Split('/'))

@@ -9,7 +9,6 @@ namespace UnityEngine
         static readonly Dictionary<string, int> layers = new Dictionary<string, int>
         { { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 } };
         int mask;
-        public int value { get { return mask; } set { mask = value; } }
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int i) { return new LayerMask { mask = i }; }
         // The project's own layers are numbered from 8 in the order they are first named.
@@ -46,7 +45,8 @@ namespace UnityEngine
         public bool enabled = true;
         internal virtual bool LocalBox(out Vector3 min, out Vector3 max) { min = max = Vector3.zero; return false; }
 
-        // The distance along the ray to where it enters the box, if it does (a ray starting inside misses, as in Unity).
+        // The distance along the ray to where it enters the box, if it does. A ray that starts inside hits at 0: the
+        // host's placeholder objects all sit at the camera's position, so a tap would miss them all otherwise.
         internal bool Intersect(Ray ray, out float distance)
         {
             distance = 0f;
@@ -63,8 +63,8 @@ namespace UnityEngine
                 tmin = Math.Max(tmin, Math.Min(t1, t2));
                 tmax = Math.Min(tmax, Math.Max(t1, t2));
             }
-            if (tmin > tmax || tmin < 0f) return false;
-            distance = tmin;
+            if (tmin > tmax || tmax < 0f) return false;
+            distance = Math.Max(tmin, 0f);
             return true;
         }
     }

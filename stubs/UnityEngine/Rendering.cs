@@ -4,12 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TransparencySortMode { Default, Perspective, Orthographic }
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
-    public enum RenderingPath { UsePlayerSettings = -1, VertexLit = 0, Forward = 1, DeferredLighting = 2 }
+    public enum TransparencySortMode { Default, Orthographic }
+    public enum CameraClearFlags { Skybox, SolidColor }
+    public enum DepthTextureMode { None }
+    public enum RenderingPath { UsePlayerSettings, VertexLit }
 
-    // Projection through the camera's transform: Unity's camera looks along its local +z; the viewport is the whole screen.
+    // A plain orthographic projection through the camera's transform (a half height of orthographicSize, looking
+    // along its local +z); the viewport is the whole screen. fieldOfView is only kept.
     public class Camera : Behaviour
     {
         public int cullingMask = -1;
@@ -17,7 +18,6 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        internal bool orthographic;
         internal float orthographicSize = 5f;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
@@ -41,17 +41,16 @@ namespace UnityEngine
         }
 
         float aspect { get { return Screen.height == 0 ? 1f : (float)Screen.width / Screen.height; } }
-        float HalfHeight(float z) { return orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); }
 
         public Vector3 WorldToViewportPoint(Vector3 p)
         {
             var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            float h = HalfHeight(local.z);
+            float h = orthographicSize;
             return new Vector3(local.x / (h * aspect) * 0.5f + 0.5f, local.y / h * 0.5f + 0.5f, local.z);
         }
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
-            float h = HalfHeight(v.z);
+            float h = orthographicSize;
             var local = new Vector3((v.x - 0.5f) * 2f * h * aspect, (v.y - 0.5f) * 2f * h, v.z);
             return transform.position + transform.rotation * local;
         }
@@ -99,7 +98,7 @@ namespace UnityEngine
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 
-    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
+    public enum MeshTopology { Triangles }
 
     public sealed class Mesh : Object
     {
@@ -152,7 +151,7 @@ namespace UnityEngine
 
     public class Texture : Object { }
 
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { ARGB32 }
 
     public class Texture2D : Texture
     {
@@ -194,7 +193,7 @@ namespace UnityEngine
         public Material material;
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     public class TextMesh : Component
     {
@@ -232,6 +231,7 @@ namespace UnityEngine
     {
         public int samples;
         public int frequency = 44100;
+        internal float length { get { return frequency > 0 ? samples / (float)frequency : 0f; } }
     }
 
     public class AudioSource : Behaviour
@@ -239,10 +239,30 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public float time;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; time = 0f; }
+        // Nothing is heard: playing runs the time on with Time.time, and stops at the end of a clip with a length.
+        bool playing;
+        double startedAt;
+        float position;
+        public float time
+        {
+            get { return isPlaying ? (float)(Time.now - startedAt) : position; }
+            set { position = value; startedAt = Time.now - value; }
+        }
+        public bool isPlaying
+        {
+            get
+            {
+                float length = clip == null ? 0f : clip.length;
+                if (playing && length > 0f && Time.now - startedAt >= length)
+                {
+                    if (loop) startedAt += Math.Floor((Time.now - startedAt) / length) * length;
+                    else { playing = false; position = 0f; }
+                }
+                return playing;
+            }
+        }
+        public void Play() { playing = clip != null; startedAt = Time.now - position; }
+        public void Pause() { position = time; playing = false; }
+        public void Stop() { playing = false; position = 0f; }
     }
 }
