@@ -76,8 +76,7 @@ public class AnimIcon : MonoBehaviour
 
 	private void Click()
 	{
-		// Throws if nothing has subscribed to OnTap.
-		this.OnTap.Invoke(this.Icon_text_id_);
+		this.OnTap?.Invoke(this.Icon_text_id_);
 	}
 
 	public void IconSelect()

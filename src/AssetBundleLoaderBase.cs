@@ -526,7 +526,7 @@ public abstract class AssetBundleLoaderBase : MonoBehaviour
 	IEnumerator GzExPandPersistentData(string file_name)
 	{
 		FileStream lz = new FileStream(Application.temporaryCachePath + "/gz/" + file_name + ".gz", FileMode.Open, FileAccess.Read);
-		FileStream ma = new FileStream(Application.persistentDataPath + "/" + file_name + ".unity3d", FileMode.Create, FileAccess.ReadWrite);
+		FileStream ma = new FileStream(Application.persistentDataPath + "/" + file_name, FileMode.Create, FileAccess.ReadWrite);
 		GZipStream mb = new GZipStream(lz,Ionic.Zlib.CompressionMode.Decompress);
 
 		this.road_progress = 0.46f ;
@@ -545,7 +545,8 @@ public abstract class AssetBundleLoaderBase : MonoBehaviour
 			{
 				lenge = this.dl_gz_size - readSize ;
 			}
-			mb.Read(blockBuffer , 0 , lenge);
+			lenge = mb.Read(blockBuffer , 0 , lenge);
+			if(lenge == 0) break;
 			ma.Write(blockBuffer , 0 , lenge);
 			readSize += lenge;
 

@@ -270,8 +270,9 @@ public class CommonAssetBundleLoadManager : BaseManager
 		}
 		else
 		{
-			// Failure ends the whole run; load_string stays set, but end_loading lets the outer
-			// loop exit.
+			// Failure ends the whole run: load_string is cleared so that DownLoadAssetBudle returns,
+			// and end_loading lets the outer loop exit.
+			load_string = false ;
 			EndDownLoad( false );
 		}
 	}

@@ -263,7 +263,7 @@ public enum MapAreaType
 	kFlyk,
 	kMyBase,
 	kNon,
-	kAHDS = kAfgh
+	kAHDS
 }
 
 public enum MapType

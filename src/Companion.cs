@@ -119,7 +119,6 @@ public class Companion : MonoBehaviour
 			indicator_manager_.IndicatorActive (false, TIME_OUT_TAG);
 			indicator_active = false;
 		}
-		receiver_ = null;
 		authorizer_.End();
 	}
 
@@ -278,7 +277,7 @@ public class Companion : MonoBehaviour
 			return false;
 
 		byte[] input_buffer = System.Text.Encoding.UTF8.GetBytes(Json);
-		byte[] encoded_array = new byte[256];
+		byte[] encoded_array = new byte[BUFFER_SIZE];
 		byte[] send_array = null;
 		if (Common.Instance().setting.platform_!=TPPSetting.Platform.XBO)
 		{

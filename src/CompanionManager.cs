@@ -106,6 +106,11 @@ public class CompanionManager : BaseManager
 		image_loader_.Init(this);
 	}
 
+	void OnDestroy()
+	{
+		Companion.RemoveReceiver(Deserializing);
+	}
+
 	public void LoadDebugJson()
 	{
 		var text = UnityEngine.Object.Instantiate(Resources.Load("debug_test_0")) as TextAsset;

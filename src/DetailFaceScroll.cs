@@ -170,6 +170,9 @@ public class DetailFaceScroll : MonoBehaviour
 
     void Start()
     {
+        var item = SwipeArea.GetComponent<tk2dUIItem>();
+        item.OnDown += OnDragStart;
+        item.OnRelease += OnDragEnd;
     }
 
     void OnDestroy()

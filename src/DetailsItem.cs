@@ -131,6 +131,7 @@ public class DetailsItem : MonoBehaviour
 
     public void SetAlpha(float alpha)
     {
+        Material_.SetColor("_Color", new Color(1f, 1f, 1f, alpha));
     }
 
     private List<DetailsStatus> GetDetailsStatus()

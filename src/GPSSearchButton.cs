@@ -92,7 +92,7 @@ public class GPSSearchButton : MonoBehaviour
 			can_effect_ = false;
 			// The effect waits for the scale tween to finish; a click sets the flag and
 			// ScaleButton consumes it.
-			StartCoroutine("PlayEffect");
+			PlayEffect();
 		}
 	}
 

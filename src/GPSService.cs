@@ -13,7 +13,7 @@ public class GPSService : MonoBehaviour
 	[SerializeField] private float _PI = 3.141592f;				// 円周率
 
 	private double latitude_per_meter_;							// 緯度1°当たりのメートル数
-	private System.Action<uint, uint, double, bool> on_update_gps_;	// 更新時のイベント
+	private System.Action<int, int, double, bool> on_update_gps_;	// 更新時のイベント
 
 	private float timer_;
 
@@ -22,7 +22,7 @@ public class GPSService : MonoBehaviour
 		return Input.location.isEnabledByUser;
 	}
 
-	public void StartGPS(System.Action<uint, uint, double, bool> on_update_gps)
+	public void StartGPS(System.Action<int, int, double, bool> on_update_gps)
 	{
 		this.on_update_gps_ = on_update_gps;
 
@@ -100,12 +100,12 @@ public class GPSService : MonoBehaviour
 	void Set(LocationInfo l_info)
 	{
 		// 緯度の1メートルごとの座標
-		uint lat = (uint)(l_info.latitude * latitude_per_meter_);
+		int lat = (int)(l_info.latitude * latitude_per_meter_);
 		
 		// 経度の1メートルごとの座標
 		// 度緯度によって1°をメートルに変換する値が変わるため再計算する
 		double lon_par_m = GetLongitudePerMeter(l_info.latitude);
-		uint lng = (uint)(l_info.longitude * lon_par_m);
+		int lng = (int)(l_info.longitude * lon_par_m);
 		
 		// 登録されたデリゲートを呼び出す
 		on_update_gps_(lat, lng, l_info.timestamp, true);

@@ -40,9 +40,15 @@ public class HelpTextObject : MonoBehaviour{
 
 	public void SetDesc(DescType type)
 	{
+		foreach (BaseDescTable desc in _DescTable) {
+			if (desc.type == type) { HelpText.Key = desc.key; return; }
+		}
 	}
 	public void SetSectionDesc(TPP.MB.Section section)
 	{
+		foreach (SectionDescTable desc in _SectionDescTable) {
+			if (desc.section == section) { HelpText.Key = desc.key; return; }
+		}
 	}
 	/// <summary>
 	/// Shows the first DEFAULT entry's key at start. An empty key leaves the text unchanged.

@@ -472,11 +472,13 @@ public class IconManager : MonoBehaviour
 	/// <param name="command">Command.</param>
 	public void BuildIconUpdate(IDictionary command)
 	{
-		// The whole building set is rebuilt on every call, so icons never carry over between
-		// calls.
-		ListClear(building_list_);
-		okb_zero_ctrl_ = null;
-		if ( command != null )
+		// A null command clears the building set; each entry of the area's file adds its buildings.
+		if ( command == null )
+		{
+			ListClear(building_list_);
+			okb_zero_ctrl_ = null;
+		}
+		else
 		{
 			foreach (IDictionary obj in (IList)command["data"])
 			{
@@ -560,6 +562,10 @@ public class IconManager : MonoBehaviour
 				}
 				else
 				{
+					if ( player_obj != null )
+					{
+						map_Pool.Despawn( player_obj.transform );
+					}
 					Transform tf = map_Pool.Spawn( Player_Icon_.transform );
 					tf.parent = icon_zero_point;
 					player_obj = tf.gameObject;

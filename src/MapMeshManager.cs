@@ -173,8 +173,8 @@ public class MapMeshManager : MonoBehaviour
 					renderer_list.Add(renderer_move);
 					// Each route gets its own material copies so per-route tiling does not change
 					// the shared assets.
-					renderer_move.SetMaterial((Instantiate(enemy_route_photo_mate_) as Material),
-											  (Instantiate(enemy_route_mate_) as Material));
+					renderer_move.SetMaterial((Instantiate(enemy_route_mate_) as Material),
+											  (Instantiate(enemy_route_photo_mate_) as Material));
 					// Texture repeats scale with route length: a 240-unit route repeats 1.5 times,
 					// a 480-unit route 3 times.
 					renderer_move.SetTiling 		= new Vector2(1.0f, base_tiling * distance / base_distance);

@@ -141,8 +141,7 @@ public class MbSecurityView : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The key index is inverted against the flag: true picks NON_KILL_MODE_KEY[1] and false picks
-	/// [0]. Check the key table before changing either branch.
+	/// True picks NON_KILL_MODE_KEY[0] (no-kill) and false [1] (kill).
 	/// </summary>
 	public void SetNonKillMode( bool is_non_kill )
 	{
@@ -150,7 +149,7 @@ public class MbSecurityView : MonoBehaviour
 		{
 			if( null != _NonKillMode )
 			{
-				_NonKillMode.Key = NON_KILL_MODE_KEY[1];
+				_NonKillMode.Key = NON_KILL_MODE_KEY[0];
 			}
 			if( null != _NonKillBG )
 			{
@@ -165,7 +164,7 @@ public class MbSecurityView : MonoBehaviour
 		{
 			if( null != _NonKillMode )
 			{
-				_NonKillMode.Key = NON_KILL_MODE_KEY[0];
+				_NonKillMode.Key = NON_KILL_MODE_KEY[1];
 			}
 			if( null != _NonKillBG )
 			{

@@ -92,11 +92,11 @@ public class MissionInfoImageLoader : MonoBehaviour
 
 	void AseetBudleReply(AssetBundle ab)
 	{
-		if (ab != null)
+		if (ab == null)
 		{
-			// With a loaded bundle, the callback runs here once before the list is filled and
-			// again at the end.
+			// Without the photo bundle the callback gets the empty list.
 			retun_action_(current_list);
+			return;
 		}
 
 		bool title = false;

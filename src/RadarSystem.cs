@@ -514,6 +514,7 @@ public class RadarSystem : MonoBehaviour
     void BuildingLoad(MapAreaType area)
     {
         TextAsset building_file = null;
+        icon_manager.BuildIconUpdate(null);
         if (area == MapAreaType.kAfgh)
         {
             building_file = Instantiate(Resources.Load("MapBaseData/afgh_data")) as TextAsset;
@@ -530,10 +531,6 @@ public class RadarSystem : MonoBehaviour
             {
                 icon_manager.BuildIconUpdate(base_Info);
             }
-        }
-        else
-        {
-            icon_manager.BuildIconUpdate(null);
         }
     }
 
@@ -717,7 +714,7 @@ public class RadarSystem : MonoBehaviour
             yield return null;
         }
         
-        move_camera_system_.SetCameraZoomMagnification(companion_manager.GetOtherInfo.zoom_);
+        move_camera_system_.SetCameraZoomMagnification(-1440.0f / companion_manager.GetOtherInfo.zoom_ * 42);
 
         map_fade_.FadeIn();
         if (MapAreaType.kNon != current_area_type)
@@ -1138,7 +1135,7 @@ public class RadarSystem : MonoBehaviour
         info_ctrl_.MissionWindowActive(false);
 
         TPPSetting setting = common.setting;
-        map_high_load_     = ( ( int )MapType.kHeight == setting.map_ );
+        map_high_load_     = ( 2 == setting.map_ );
         map_photo_load_    = setting.map_photo_;
         animal_trail_rank_ = setting.animal_trail_rank_;
         text_manager_      = common.GetManager<TextManager>();

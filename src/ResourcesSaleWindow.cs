@@ -166,7 +166,7 @@ public class ResourcesSaleWindow : MonoBehaviour {
         if( this.sprite_array_color_ ) {
             this.sprite_array_color_.SetAlpha( value );
         }
-        this.ok_button_.alpha = value;
+        this.ok_button_.alpha = data_.CanSale( count_value_ ) ? value : value * 0.5f;
         // The texture is shown only at full opacity, because the renderer does not take part in
         // the alpha fade.
         this.TexRender.enabled = value == 1f;

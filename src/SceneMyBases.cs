@@ -609,6 +609,11 @@ public class SceneMyBases : SceneBase
 		int cluster,
 		int plant)
 	{
+		// The mother base has no security settings, so it shows an empty one, as Test does.
+		if((byte)base_id == 0)
+		{
+			return new MbSecurityParam();
+		}
 		MbSecurityParam result = mbs_list_[(int)base_id].cluster_param[cluster].secyrity_param_[plant];
 		return result;
 	}
@@ -628,14 +633,14 @@ public class SceneMyBases : SceneBase
 			{
 				// コピーがきかないので、本来はputとgetが必要
 				BaseExListItemData data = data_list_[i][j];
-				// Uses list position j as the cluster index; this holds only if no cluster was
-				// skipped when the list was built.
-				data.lv_ = SecurityParam.Get(i - 1).cluster_param[j].sec_param[0].security_rank;
+				// The list skips clusters that have no platform, so the cluster index is the item's.
+				int cluster = (int)data.data_.type_;
+				data.lv_ = SecurityParam.Get(i - 1).cluster_param[cluster].sec_param[0].security_rank;
 				data_list_[i][j] = data;
 				
 				for(int k = 0; k < 4; ++k)
 				{
-					mbs_list_[i].cluster_param[j].secyrity_param_[k].level_ = data.lv_;
+					mbs_list_[i].cluster_param[cluster].secyrity_param_[k].level_ = data.lv_;
 				}
 			}
 		}

@@ -69,15 +69,14 @@ public class SceneStaffs : SceneBase
 						this.SyncStaffListComplete(b2);
 					}, delegate(float f)
 					{
-						// The sync fills the first half of the progress bar (0 to 0.5).
-						this.Indicator_.SetProgress = 0f + f / 2f;
+						// The sync fills the second half of the progress bar (0.5 to 1).
+						this.Indicator_.SetProgress = 0.5f + f / 2f;
 					}));
 				}
 			}, delegate(float f)
 			{
-				// The section-open query fills the second half (0.5 to 1), even though it runs
-				// first.
-				this.Indicator_.SetProgress = 0.5f + f / 2f;
+				// The section-open query runs first and fills the first half (0 to 0.5).
+				this.Indicator_.SetProgress = 0f + f / 2f;
 			}));
 		}
 		else
@@ -113,12 +112,12 @@ public class SceneStaffs : SceneBase
 										this.SyncStaffListComplete(b4);
 									}, delegate(float f)
 									{
-										this.Indicator_.SetProgress = 0f + f / 2f;
+										this.Indicator_.SetProgress = 0.5f + f / 2f;
 									}));
 								}
 							}, delegate(float f)
 							{
-								this.Indicator_.SetProgress = 0.5f + f / 2f;
+								this.Indicator_.SetProgress = 0f + f / 2f;
 							}));
 						}
 					}));

@@ -70,9 +70,8 @@ public class SecurityDetailTotalSetting : MonoBehaviour
 	/// <param name="param">現状の値</param>
 	public void SetParam(MbSecurityParam param)
 	{
-		// The reverse of Init: index 0 gives false here, while Init maps no-kill true to 0, so the
-		// pair is kept as written.
-		param.is_no_kill_mode_ = _AttackType.index == 0 ? false : true;
+		// The reverse of Init: index 0 is no-kill.
+		param.is_no_kill_mode_ = _AttackType.index == 0;
 		param.soldier_rank_ = (TPP.MB.StaffSectionRank) _StaffRank.index;
 		param.equip_grade_  = (byte)_Weapon.index;
 		param.equip_range_  = (TPP.MB.SecuritySoldierEquipRange) _Range.index;

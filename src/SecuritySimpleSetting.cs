@@ -75,13 +75,12 @@ public class SecuritySimpleSetting : MonoBehaviour
 		{
 			int tmp_cost = 0;
 			// Cost preview for level i: 4 platforms get limits, with true passed for platform 0,
-			// and the level is applied to them. The anti-theft limit also receives j cast to a
-			// cluster.
+			// and the level is applied to them.
 			for( int j = 0; j < 4; ++j )
 			{
 				MbSecurityParam param = new MbSecurityParam()
 				{
-					antitheft_max_ = BaseFobController.GetSecurityPlatformAntitheftCountLimit( 0 == j, (ClusterCategory)j ),
+					antitheft_max_ = BaseFobController.GetSecurityPlatformAntitheftCountLimit( 0 == j, cluster ),
 					camera_max_ = BaseFobController.GetSecurityPlatformCameraCountLimit( 0 == j ),
 					decoy_max_ = BaseFobController.GetSecurityPlatformDecoyCountLimit( 0 == j ),
 					ir_sensor_max_ = BaseFobController.GetSecurityPlatformIrSensorCountLimit( 0 == j ),

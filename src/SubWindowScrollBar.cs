@@ -94,6 +94,9 @@ public class SubWindowScrollBar : MonoBehaviour {
 #region - UnityAPI
 	private void Start() {
 		Setup();
+		var item = Bar.GetComponent<tk2dUIItem>();
+		item.OnDown += OnDragStart;
+		item.OnRelease += OnDragEnd;
 	}
 	private void Update() {
 		// スクロール位置の更新

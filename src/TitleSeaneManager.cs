@@ -521,7 +521,7 @@ public class TitleSeaneManager : MonoBehaviour {
 		//全滅フラグ用の記述
 		if(load_level_manager_.one_before_level_name != String.Empty)
 		{
-			ChangeMenuState();
+			OnTitle();
 		}
 		
 		return_button_obj_ = GameObject.Find ("BackButton");

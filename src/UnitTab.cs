@@ -101,5 +101,6 @@ public class UnitTab : MonoBehaviour
     void SpriteUpdate()
     {
         if(sprite_array_ == null){ return; }
+        sprite_array_.SetSpriteSwitch((int)unit_type_);
     }
 }

@@ -263,6 +263,7 @@ public class SortListItem : MonoBehaviour {
 		// Every item starts with no cursor; StaffSortList.Refresh then turns on the one matching
 		// the saved key.
 		SelectItem( false );
+		UIItem_.OnClick += OnSelectItem;
 	}
 }
 
@@ -441,6 +442,7 @@ public class StaffSortList : StaffManageBehaviour {
 	}
 
 	protected override void ProsessOnStart() {
+		GetComponent<tk2dUIItem>().OnClick += OnClose;
 		var List_ = ListItemContents.GetComponentsInChildren<SortListItem>();
 		foreach ( var list_item in List_ ) {
 			list_item.on_select_item = OnSelectItem;
@@ -510,5 +512,9 @@ public class StaffSortListOrder : MonoBehaviour {
 			this.dir = TPP.MB.StaffSortDir.STAFF_SORT_DIR_ASCEND;
 		}
 		RefreshText();
+	}
+
+	private void Start() {
+		GetComponent<tk2dUIItem>().OnClick += ChangeDir;
 	}
 }

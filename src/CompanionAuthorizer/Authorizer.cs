@@ -277,12 +277,9 @@ namespace CompanionAuthorizer
                 byte[] received = udpc.Receive(ref remoteEP);
 
                 // 署名を取り出して署名チェック
-                for (int i = 0; i < sig.Length; ++i)
+                if (!sig.SequenceEqual(received.Take(sig.Length)))
                 {
-                    if (sig[i] != received[i])
-                    {
-                        continue;
-                    }
+                    continue;
                 }
 
                 int received_int = (sbyte)received[16];

@@ -70,7 +70,7 @@ namespace SmartDevice
 				return (int)SmartDeviceResultType.SD_COM_RESULT_FRAMEWORK_INVALID_RESPONSE;
 			}
 			// メッセージからヘッダーを解釈する
-			result_ = unchecked((sbyte)(Int32)(src[0]));
+			result_ = unchecked((sbyte)(Int32)(src[ofset_size]));
 			// 正常なメッセージ？
 			if (0 != result_)
 			{
@@ -87,7 +87,7 @@ namespace SmartDevice
 			// サイズ情報を取得
 			ushort size = BitConverter.ToUInt16(dst, 1);
 			size = ByteOrder.FromNetwork(size);
-			if (size + ofset_size > src_size)
+			if (HEADER_SIZE + size + ofset_size > src_size)
 			{
 				decodedSize = (src_size - ofset_size);
 				return (int)SmartDeviceResultType.SD_COM_RESULT_FRAMEWORK_NOT_COMPLETE;

@@ -3,8 +3,9 @@
 //
 //   dotnet run --project stubs/Console -- [--script FILE] [--silent]
 //
-// Discovery (UDP): the app sends the 16-byte HMAC-MD5 of its user name; the reply is that signature as
-// the console computes it, then one result byte (0 ok, -1 no keys, -2 wrong signature, -3 wrong size).
+// Discovery (UDP): the app sends the 16-byte HMAC-MD5 of its user name; the reply is that signature
+// back (the app takes only the reply to its own request), then one result byte (0 ok, -1 no keys, -2
+// wrong signature, -3 wrong size) from the console's own check of it.
 // The app then connects by TCP to the address the reply came from.
 // Frames (TCP, both ways): [result sbyte][size ushort big-endian][cipher][HMAC-MD5 of cipher, 16 bytes],
 // size = cipher + 16, cipher = Blowfish-CBC of the UTF-8 JSON with PKCS5 padding (1 to 8 bytes).
@@ -19,9 +20,10 @@
 //   result N   send a bare header with result byte N (-1, -2, -3: the app's error dialogs)
 //   silent     send nothing more on this link
 //   # ...      comment; blank lines are skipped
-// While the link is open and not silent, {"cmd":"HEARTBEAT"} goes out about once per app frame (the app
-// counts silence in frames without data, and sends its heartbeat after 10 s of frames with data), and a
-// HEARTBEAT from the app is answered with one. --silent sends nothing at all once the link is made.
+// While the link is open and not silent, {"cmd":"HEARTBEAT"} goes out about once per app frame, as the
+// game's stream of updates would: the app counts its silence in frames without data and its own
+// heartbeat in frames with data (10 s of them), so it needs data in nearly every frame of the Player's
+// --realtime pace. --silent sends nothing at all once the link is made.
 //
 // Settings (environment): STUB_CONSOLE_UDP_PORT, STUB_CONSOLE_TCP_PORT (default 11573, as
 // Companion.MGSVGZ_PORT); STUB_CONSOLE_USER (user_name of the user whose keys are used; default the
@@ -95,6 +97,7 @@ static class ConsoleStandIn
 			byte[] request = udp.Receive(ref from);
 			Keys keys = Keys.Load();
 			byte[] reply = new byte[17];
+			Buffer.BlockCopy(request, 0, reply, 0, Math.Min(request.Length, 16));
 			sbyte result = 0;
 			if (keys == null)
 			{
@@ -103,7 +106,6 @@ static class ConsoleStandIn
 			else
 			{
 				byte[] sig = keys.Sign(Encoding.ASCII.GetBytes(keys.user_name_));
-				Buffer.BlockCopy(sig, 0, reply, 0, sig.Length);
 				if (request.Length != sig.Length) result = -3;
 				else if (!CryptographicOperations.FixedTimeEquals(request, sig)) result = -2;
 			}
@@ -229,10 +231,6 @@ static class ConsoleStandIn
 					lock (print_lock_)
 					{
 						Console.WriteLine(json);
-					}
-					if (json == HEART_BEAT_CMD && !quiet_)
-					{
-						Send(Encode(HEART_BEAT_CMD));
 					}
 				}
 			}

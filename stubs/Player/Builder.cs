@@ -1,12 +1,14 @@
 // Part of the stand-in for the Unity player: builds a scene or a prefab from the table (Table.cs),
 // types only, and gives each unset reference the blank placeholder that the missing art would be.
 //
-// An entry line is "path[: Type, Type][ = field, field]": the object at that path (made with its
-// parents) carries those components, and the fields named after "=" hold it; "= *" makes them the
+// An entry line is "path[: Type, Type][ = field, field][; field=value]" (the values: Builder.Settings.cs): the object at that path (made with its
+// parents; one named "Main Camera" is tagged MainCamera, as in a new Unity scene) carries those components, and the fields named after "=" hold it; "= *" makes them the
 // entry's only ones, which every field of their types holds. After the lines, each null serialized
 // field (public, or private with [SerializeField]) of every component is filled:
 // - a component type that the class requires (RequireComponent): the one on its own object;
-// - an object of the lines named after the field, or naming it after "=" (or "*" for its type);
+// - an object of the lines named after the field, or naming it after "=" (or "*" for its type), the
+//   nearest first (the component's object or a child of it, then of its parents, up); a
+//   line whose path is a prefab of the table names that prefab asset;
 // - else a new child named after the field, carrying the component (a plain child for a GameObject
 //   or Transform), whose own fields are filled the same way, three levels down and without cycles;
 // - an asset (Material, Texture, AudioClip, Font, Shader...): a blank asset named after the field;
@@ -24,7 +26,7 @@ using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-static class Builder
+static partial class Builder
 {
     const int MaxDepth = 3;
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -65,15 +67,19 @@ static class Builder
     static void Build(string[] lines, GameObject root)
     {
         var entry = new Entry();
+        var settings = new List<(string values, string path)>();
         if (root != null) { entry.byPath[""] = root; entry.named.Add(root); }
         foreach (var line in lines)
         {
             string path = line, typeList = "", holders = null;
+            int semi = path.IndexOf(';');
+            if (semi >= 0) { settings.Add((path.Substring(semi + 1), path = path.Substring(0, semi))); }
             int eq = path.IndexOf('=');
             if (eq >= 0) { holders = path.Substring(eq + 1); path = path.Substring(0, eq); }
             int colon = path.IndexOf(':');
             if (colon >= 0) { typeList = path.Substring(colon + 1); path = path.Substring(0, colon); }
-            var go = Object(entry, path.Trim());
+            var go = Table.Prefabs.ContainsKey(path.Trim()) ? Prefab(entry, path.Trim()) : Object(entry, path.Trim());
+            if (go.name == "Main Camera") go.tag = "MainCamera";
             foreach (var typeName in Split(typeList))
             {
                 Type type;
@@ -83,6 +89,7 @@ static class Builder
             }
             if (holders != null && holders.Trim() != "*") entry.holders[go] = Split(holders);
         }
+        foreach (var s in settings) Settle(entry, entry.byPath[s.path.Split('=', ':')[0].Trim()], s.values);
         // Filling adds placeholders (and so components) as it goes: a placeholder's are filled when it
         // is made, one deeper; those that a line's object takes on are filled here.
         for (int i = 0; i < entry.added.Count; i++) Fill(entry, entry.added[i], 0, new List<Type> { entry.added[i].GetType() });
@@ -103,6 +110,15 @@ static class Builder
         go = new GameObject(path.Substring(slash + 1));
         if (parent != null) go.transform.SetParent(parent.transform, false);
         entry.byPath[path] = go;
+        entry.named.Add(go);
+        return go;
+    }
+
+    // A line whose path is a prefab of the table stands for that prefab asset, which the fields after
+    // "=" hold (as a scene's field holds a prefab that the code instantiates).
+    static GameObject Prefab(Entry entry, string path)
+    {
+        var go = (GameObject)Resources.Load(path, typeof(GameObject));
         entry.named.Add(go);
         return go;
     }
@@ -130,6 +146,7 @@ static class Builder
                         if (arg.Value is Type required) yield return required;
         if (typeof(TextMesh).IsAssignableFrom(type) || typeof(tk2dBaseSprite).IsAssignableFrom(type)) yield return typeof(MeshRenderer);
         if (typeof(tk2dUIItem).IsAssignableFrom(type)) yield return typeof(BoxCollider);
+        if (typeof(tk2dUIMask).IsAssignableFrom(type)) { yield return typeof(MeshRenderer); yield return typeof(BoxCollider); }
     }
 
     static Type Concrete(Type type)
@@ -151,12 +168,12 @@ static class Builder
                 int count;
                 if (Table.Values.TryGetValue(t.Name + "." + f.Name, out count)) { Set(entry, c, f, count, depth, chain); continue; }
                 var current = f.GetValue(c);
-                if (current is Object o ? o != null : current != null) continue;
+                if (current is Object o ? o != null : current != null) { Nested(entry, c, c, f, "", depth, chain); continue; }
                 var ft = f.FieldType;
                 if (ft == typeof(string)) f.SetValue(c, "");
                 else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
-                else if (ft.Assembly == app && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
+                else if (ft.Assembly == app && ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null && !typeof(Object).IsAssignableFrom(ft))
                     f.SetValue(c, Activator.CreateInstance(ft));
                 else if (ft == typeof(TextAsset)) f.SetValue(c, Data(t.Name, f.Name));
                 else if (ft == typeof(GameObject)) f.SetValue(c, Placeholder(entry, c, f.Name, null, depth, chain));
@@ -183,7 +200,7 @@ static class Builder
         if (type != null && Required(c.GetType()).Any(r => type.IsAssignableFrom(r))) return c.GetComponent(type);
         var only = type == null ? null : entry.only.FirstOrDefault(o => type.IsAssignableFrom(o.GetType()));
         if (only != null) return only;
-        var go = entry.named.FirstOrDefault(g => g.name == field || entry.holders.TryGetValue(g, out var h) && h.Contains(field));
+        var go = Scoped(entry, c, field) ?? entry.named.FirstOrDefault(g => g.name == field || entry.holders.TryGetValue(g, out var h) && h.Contains(field));
         if (go != null)
         {
             if (type == null) return go;
@@ -221,6 +238,7 @@ static class Builder
                 var item = Activator.CreateInstance(element, true);
                 foreach (var ef in element.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                     if (Serialized(ef) && Asset(ef.FieldType)) ef.SetValue(item, Resources.Load(ef.Name, ef.FieldType));
+                if (Nestable(element)) FillValue(entry, c, item, name + ".", depth, chain);
                 items.Add(item);
             }
         }

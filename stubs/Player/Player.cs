@@ -4,12 +4,16 @@
 //   wait N               run N frames
 //   click NAME           press and release the tk2dUIItem of the active object of that name or path,
 //                        else the IMGUI button with that label
-//   tap X Y              a touch at screen X,Y: down one frame, up the next, with the gesture events
+//   tap X Y [SECONDS]    a touch at screen X,Y: down one frame, up the next (or held SECONDS), with
+//                        the gesture events: a short tap (a double tap when it comes soon after one at
+//                        the same place), or a long tap when held long enough
 //   drag X1 Y1 X2 Y2     a touch moved over a few frames, with the gesture library's drag events
 //   location LAT LON     the device's location fix
 //   web URL              the open web view goes to URL, as a tap on a link would
-//   dump                 the active objects as a tree, with each text mesh's text, sprite's name
-//                        and web view's page
+//   load SCENE           loads SCENE, as the start does (the screens that no code loads, visited again)
+//   dump                 the active objects as a tree, with each text mesh's text, sprite's name,
+//                        web view's page, toggle button's on state and place (when away from its
+//                        parent's origin)
 //   quit                 (end of input quits too)
 // Usage: Player [SCENE] [--realtime]. After the load one frame runs; each command runs one frame
 // after acting (drag a few). Frames run as fast as they go, unless --realtime paces them at 60 a
@@ -28,6 +32,12 @@ public static class Player
 {
     public const string FirstScene = "Boot";
     const int DragFrames = 4;
+    // The gesture library's timing, in frames: a touch held this long is a long tap, and a short tap
+    // this soon after one at the same place a double tap.
+    const int LongTapFrames = 48, DoubleTapFrames = 21;
+
+    static Vector2 lastTap;
+    static int lastTapFrame = -1000;
 
     static Stopwatch clock;
     static long frames;
@@ -47,6 +57,7 @@ public static class Player
     {
         EngineHost.SceneBuilder = Builder.BuildScene;
         EngineHost.PrefabProvider = Builder.BuildPrefab;
+        lastTapFrame = -1000;
         EngineHost.Start(scene);
     }
 
@@ -90,7 +101,7 @@ public static class Player
     }
 
     // Runs one command; false for quit.
-    static bool Execute(string line)
+    public static bool Execute(string line)
     {
         var words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
@@ -102,10 +113,11 @@ public static class Player
             {
                 case "wait": for (int i = int.Parse(words[1]); i > 0; i--) Frame(); break;
                 case "click": Click(rest); Frame(); break;
-                case "tap": Tap(Number(words[1]), Number(words[2])); break;
+                case "tap": Tap(Number(words[1]), Number(words[2]), words.Length > 3 ? Number(words[3]) : 0f); break;
                 case "drag": Drag(Number(words[1]), Number(words[2]), Number(words[3]), Number(words[4])); break;
                 case "location": Input.SetLocation(Number(words[1]), Number(words[2])); Frame(); break;
                 case "web": Web(rest); Frame(); break;
+                case "load": Application.LoadLevelAsync(rest); Frame(); break;
                 case "dump": Dump(); break;
                 case "quit": return false;
                 default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -138,16 +150,36 @@ public static class Player
         return new Touch { position = position, phase = phase };
     }
 
-    static void Tap(float x, float y)
+    static void Tap(float x, float y, float hold)
     {
         var position = new Vector2(x, y);
         var down = NewTouch(position, TouchPhase.Began);
+        int held = Math.Max(1, (int)Math.Round(hold * 60));
         Input.SetTouches(down);
         IT_Gesture.RaiseTouchDown(down);
         IT_Gesture.RaiseTouch(down);
+        IT_Gesture.RaiseCharging(new ChargedInfo(position));
         Frame();
+        for (int i = 1; i < held; i++)
+        {
+            var still = NewTouch(position, TouchPhase.Stationary);
+            Input.SetTouches(still);
+            IT_Gesture.RaiseTouch(still);
+            IT_Gesture.RaiseCharging(new ChargedInfo(position));
+            if (i == LongTapFrames) IT_Gesture.RaiseLongTap(new Tap(position));
+            Frame();
+        }
         Input.SetTouches(NewTouch(position, TouchPhase.Ended));
-        IT_Gesture.RaiseShortTap(position);
+        IT_Gesture.RaiseChargeEnd(new ChargedInfo(position));
+        if (held <= LongTapFrames)
+        {
+            int since = Time.frameCount - lastTapFrame;
+            bool second = since >= 0 && since <= DoubleTapFrames && (position - lastTap).magnitude < 20f;
+            if (second) IT_Gesture.RaiseDoubleTap(position);
+            else IT_Gesture.RaiseShortTap(position);
+            lastTap = position;
+            lastTapFrame = second ? -1000 : Time.frameCount;
+        }
         Frame();
     }
 
@@ -158,6 +190,7 @@ public static class Player
         Input.SetTouches(down);
         IT_Gesture.RaiseTouchDown(down);
         IT_Gesture.RaiseTouch(down);
+        IT_Gesture.RaiseCharging(new ChargedInfo(from));
         IT_Gesture.RaiseDraggingStart(new DragInfo(from, Vector2.zero, false));
         Frame();
         for (int i = 1; i <= DragFrames; i++)
@@ -171,6 +204,7 @@ public static class Player
             Frame();
         }
         Input.SetTouches(NewTouch(to, TouchPhase.Ended));
+        IT_Gesture.RaiseChargeEnd(new ChargedInfo(to));
         IT_Gesture.RaiseDraggingEnd(new DragInfo(to, Vector2.zero, false));
         Frame();
     }
@@ -182,7 +216,7 @@ public static class Player
     }
 
     // The active objects as an indented tree: a text mesh's text in quotes, a sprite's name in brackets,
-    // a shown web view's page in angle brackets.
+    // a shown web view's page in angle brackets, and "at (x, y, z)" for one away from its parent's origin.
     static void Dump()
     {
         var text = new StringBuilder();
@@ -201,6 +235,9 @@ public static class Player
         if (sprite != null && sprite.CurrentSpriteName.Length > 0) text.Append(" [").Append(sprite.CurrentSpriteName).Append(']');
         var web = t.GetComponent<UniWebView>();
         if (web != null && web.IsShown) text.Append(" <").Append(web.currentUrl).Append('>');
+        var toggle = t.GetComponent<tk2dUIToggleButton>();
+        if (toggle != null && toggle.IsOn) text.Append(" (on)");
+        if (t.localPosition != Vector3.zero) text.Append(" at ").Append(t.localPosition);
         text.AppendLine();
         for (int i = 0; i < t.childCount; i++) Dump(t.GetChild(i), depth + 1, text);
     }

@@ -5,6 +5,7 @@
 // Blowfish and zlib where flagged) and answers in the form that ReceiveDictionary reads. The answers
 // come from a small JSON state file (users with their staff, open sections, bases, resources, tapes
 // and league result), read at start and written back when the app uploads its staff.
+// The file host (asset lists, bundles, heatmaps) is Server.Files.cs.
 // Settings: port STUB_SERVER_PORT or `--port N` (default 18080); state file STUB_SERVER_STATE
 // (default .server-data/state.json under the working directory, made from the shipped state.json).
 using System;
@@ -19,7 +20,7 @@ using System.Threading;
 using BlowFishCS;
 using Ionic.Zlib;
 
-static class Server
+static partial class Server
 {
 	class Session { public string Key; public Dictionary<string, object> User; public BlowFishPKCS5 Cryptor; }
 	delegate Dictionary<string, object> Answer(Dictionary<string, object> request, Session session);
@@ -40,6 +41,11 @@ static class Server
 		("/tppps4/gate", c => Envelope(c, Gate)),
 		("/tppone/gate", c => Envelope(c, Gate)),
 		("/tpp360/gate", c => Envelope(c, Gate)),
+		("/assets/", Files),
+		("/heatmap/", Heatmap),
+		("/mgstpp/", SignInPS3),
+		("/mgstpp_ngp/login/index/data/", SignInData("online_id")),
+		("/mgstpp_xone/login/index/data/", SignInData("xuid")),
 	};
 
 	static void Main(string[] args)

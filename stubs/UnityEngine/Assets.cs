@@ -1,4 +1,5 @@
-// Part of the stand-in for the Unity engine: Resources, text assets and asset bundles (a bundle is a zip of named files).
+// Part of the stand-in for the Unity engine: Resources, text assets and asset bundles (a bundle is a zip of named files,
+// as the server stand-in's file host makes them).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -99,7 +100,8 @@ namespace UnityEngine
         }
 
         public Object Load(string name) { return Load(name, typeof(Object)); }
-        // An entry is found by its path or file name, with or without extension: text entries are TextAssets, images textures, others blank assets.
+        // An entry is found by its path or file name, with or without extension: text entries are TextAssets, images textures,
+        // WAV entries clips of their length (nothing is heard), others blank assets.
         public Object Load(string name, Type type)
         {
             foreach (var e in entries)
@@ -115,9 +117,23 @@ namespace UnityEngine
                     tex.LoadImage(e.Value);
                     return tex;
                 }
+                if (ext == ".wav" && type.IsAssignableFrom(typeof(AudioClip))) return Clip(e.Value, Path.GetFileName(noExt));
                 return type == typeof(Object) ? null : Resources.Blank(type, Path.GetFileName(noExt));
             }
             return null;
+        }
+        // The clip's samples and frequency from the RIFF header's "fmt " and "data" chunks.
+        static AudioClip Clip(byte[] wav, string name)
+        {
+            var clip = new AudioClip { name = name };
+            int channels = 1, bits = 16;
+            for (int at = 12; at + 8 <= wav.Length; at += 8 + ((BitConverter.ToInt32(wav, at + 4) + 1) & ~1))
+            {
+                string id = System.Text.Encoding.ASCII.GetString(wav, at, 4);
+                if (id == "fmt ") { channels = BitConverter.ToInt16(wav, at + 10); clip.frequency = BitConverter.ToInt32(wav, at + 12); bits = BitConverter.ToInt16(wav, at + 22); }
+                if (id == "data") clip.samples = BitConverter.ToInt32(wav, at + 4) / Math.Max(1, channels * bits / 8);
+            }
+            return clip;
         }
         static bool Same(string a, string b) { return string.Equals(a, b, StringComparison.OrdinalIgnoreCase); }
         public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest { asset = Load(name, type), isDone = true }; }

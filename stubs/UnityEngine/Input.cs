@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {

@@ -120,6 +120,7 @@ namespace UnityEngine
                     if (!typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(to, CopyValue(f.GetValue(from), map));
             if (from is Behaviour b) ((Behaviour)to).enabledFlag = b.enabledFlag;
         }
+        static readonly MethodInfo cloneValue = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
         static object CopyValue(object v, Dictionary<Object, Object> map)
         {
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
@@ -133,6 +134,15 @@ namespace UnityEngine
             {
                 var copy = (IList)Activator.CreateInstance(v.GetType());
                 foreach (var e in list) copy.Add(CopyValue(e, map));
+                return copy;
+            }
+            // A serializable struct or class of the project's is copied with its fields, as Unity does.
+            if (v != null && v.GetType().IsDefined(typeof(SerializableAttribute), false) && v.GetType().Assembly != typeof(object).Assembly)
+            {
+                var copy = cloneValue.Invoke(v, null);
+                for (var t = v.GetType(); t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        f.SetValue(copy, CopyValue(f.GetValue(v), map));
                 return copy;
             }
             return v;

@@ -128,7 +128,9 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh;
+        Mesh meshRef;
+        // As Unity: a filter with no mesh makes a new (empty) one when asked.
+        public Mesh mesh { get { return meshRef ?? (meshRef = new Mesh()); } set { meshRef = value; } }
     }
 
     public class Shader : Object { }
@@ -222,8 +224,10 @@ namespace UnityEngine
         internal readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         internal readonly HashSet<string> triggers = new HashSet<string>();
         internal string stateName;
+        // The controller's transitions, as the host's table gives them: a trigger leads to the state it names.
+        internal Dictionary<string, string> transitions = new Dictionary<string, string>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name) { triggers.Add(name); if (transitions.TryGetValue(name, out var next)) stateName = next; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { stateName = stateName }; }
     }
 

@@ -16,7 +16,8 @@ namespace PathologicalGames
 			return Spawn(prefab.name);
 		}
 
-		// Only a prefab this pool has spawned before is known by name.
+		// A prefab this pool has not spawned before is the host's prefab of that name (the pools that
+		// the inspector would have set up).
 		public Transform Spawn(string prefab_name)
 		{
 			Transform instance = despawned_.Find(t => t != null && spawned_[t] == prefab_name);
@@ -24,7 +25,10 @@ namespace PathologicalGames
 				despawned_.Remove(instance);
 			} else {
 				Transform prefab;
-				if (!prefabs_.TryGetValue(prefab_name, out prefab)) {
+				if (!prefabs_.TryGetValue(prefab_name, out prefab) && Resources.Load<GameObject>(prefab_name) is GameObject asset) {
+					prefab = prefabs_[prefab_name] = asset.transform;
+				}
+				if (prefab == null) {
 					Debug.LogError("SpawnPool " + name + ": no prefab named " + prefab_name);
 					return null;
 				}

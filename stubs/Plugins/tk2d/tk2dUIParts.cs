@@ -15,6 +15,8 @@ public class tk2dUICamera : MonoBehaviour
 	}
 }
 
+// A mask is a mesh that the depth buffer takes, drawn by its renderer.
+[RequireComponent(typeof(MeshRenderer))]
 public class tk2dUIMask : MonoBehaviour
 {
 	public Vector2 size = new Vector2(1, 1);

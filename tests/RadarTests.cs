@@ -1,0 +1,281 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The radar map (job 11), the map actions (job 12) and the mission info (job 13): the scene SkeletonUI,
+// signed in and linked to the console stand-in that plays the example script (stubs/Console/script.txt),
+// used through the Player's commands; then the rules they rest on.
+[Collection("engine")]
+public class RadarTests : UserSteps
+{
+	const string DeviceId = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
+
+	static string Root
+	{
+		get
+		{
+			var output = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+			return output.Parent.Parent.Parent.Parent.FullName;
+		}
+	}
+
+	static string[] Script { get { return File.ReadAllLines(Path.Combine(Root, "stubs", "Console", "script.txt")); } }
+
+	// Runs frames until done; the console plays its script in real time, so a wall clock only bounds the wait.
+	static void Until(Func<bool> done, string what)
+	{
+		var clock = Stopwatch.StartNew();
+		while (!done())
+		{
+			if (clock.Elapsed > TimeSpan.FromMinutes(2)) { DebugDump(); throw new Xunit.Sdk.XunitException("not reached: " + what); }
+			EngineHost.Frame();
+		}
+	}
+
+	public static ConsoleProcess DebugConsole;
+	static void DebugDump()
+	{
+		if (DebugConsole != null) foreach (var l in DebugConsole.Log.Take(40)) Console.WriteLine("LOG " + l);
+		if (DebugConsole != null) foreach (var l in DebugConsole.Commands.Take(40)) Console.WriteLine("CMD " + l);
+		Console.WriteLine("level " + Application.loadedLevelName + " connected " + Common.Instance().GetManager<CompanionManager>().GetCompanion.Connected());
+		Player.Execute("dump");
+	}
+
+	static void Do(string command)
+	{
+		Assert.True(Player.Execute(command));
+	}
+
+	// What sign-in and the gate leave in the settings before: the state's first user, the device server
+	// and the heatmap host; then the map download keeps the map bundles (and the mission photos).
+	static void DownloadMap(ServerProcess server)
+	{
+		TPPSetting setting = TPPSetting.Load();
+		setting.user_name_ = "stand-in-user";
+		setting.smart_device_id_ = DeviceId;
+		setting.device_server_ = "http://" + server.Host + "/device";
+		setting.heatmap_server_ = "http://" + server.Host + "/heatmap";
+		setting.Save();
+		Player.Start("DownLoadMap");
+		Click("map_only_low_");
+		Until(() => Application.loadedLevelName == "Title", "map download");
+		EngineHost.Quit();
+		EngineHost.Reset();
+	}
+
+	// SkeletonUI with PS3 chosen: the sign-in page, then discovery and the link to the console.
+	static void Link(ConsoleProcess console)
+	{
+		Companion.MGSVGZ_PORT = console.Port;
+		TPPSetting chosen = TPPSetting.Load();
+		chosen.platform_ = TPPSetting.Platform.PS3;
+		chosen.Save();
+		Player.Start("SkeletonUI");
+		Until(() => ShownWebView() != null && ShownWebView().currentUrl != null, "sign-in page");
+		Web("https://mgstpp-app.service.example/mgstpp/signin?online_id=stand-in-user");
+		Until(() => Common.Instance().GetManager<CompanionManager>().GetCompanion.Connected(), "link");
+	}
+
+	// The map icon of that id: the icons are named "kind:id".
+	static GameObject Icon(string id)
+	{
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+			.FirstOrDefault(g => g.name.EndsWith(":" + id) && (g.GetComponent<IconControlBase>() != null || g.GetComponent<PlayerIconControl>() != null));
+	}
+
+	// Where PositionConverter puts a game position [x, height, z] on the map.
+	static Vector3 MapPosition(long x, long z)
+	{
+		var converter = GameObject.Find("icon_manager").GetComponent<PositionConverter>();
+		return converter.PositionConvert(new Dictionary<string, object> { { "p", new List<object> { x, 0L, z } } });
+	}
+
+	static void AssertAt(Vector3 expected, GameObject icon)
+	{
+		Assert.True(Vector3.Distance(expected, icon.transform.localPosition) < 0.01f, icon.name + " at " + icon.transform.localPosition + ", not " + expected);
+	}
+
+	// A touch on the icon held for a second (a long tap) at its place on the icon camera's screen.
+	static void LongTap(GameObject icon)
+	{
+		Vector3 screen = GameObject.Find("IconCamera").GetComponent<Camera>().WorldToScreenPoint(icon.transform.position);
+		Do("tap " + screen.x + " " + screen.y + " 1");
+	}
+
+	static bool Sent(ConsoleProcess console, string command)
+	{
+		return console.Commands.Contains(command);
+	}
+
+	[Fact]
+	public void TheRadarMapFollowsTheConsolesMessages()
+	{
+		using (var server = StartServer())
+		using (var console = new ConsoleProcess(server.StatePath, Script))
+		{
+			DebugConsole = console;
+			DownloadMap(server);
+			Link(console);
+
+			// The mission moves the map to its area behind a fade: the mission window, the area's tiles
+			// from the kept map bundle, its buildings, the mission and safety areas.
+			Until(() => Icon("e02") != null && Icon("2") != null && GameObject.Find("ENEMY_ROUTE:route_a") != null, "the script's icons");
+			Assert.Equal("Prisoner Extraction", Text("MissionInfoController/_main_text"));
+			Assert.Equal("Extract the prisoner", Text("MissionInfoController/_sub_text"));
+			Assert.Equal("Afghanistan", Text("MissionInfoController/area_/text_appoint_/text_"));
+			Assert.Equal("125000", Text("PlayerInfo/gmp_cnt_text_"));
+			var tiles = GameObject.Find("map_pool_").GetComponentsInChildren<MapLoadingControlHigh>();
+			Assert.Equal(16, tiles.Length);
+			Assert.Contains(tiles, t => Field<GameObject>(t, "map_obj_").activeSelf
+				&& Field<Material>(t, "main_material_").mainTexture.name.StartsWith("map_afgh_height_medium-"));
+			Assert.NotNull(Icon("map_afgh_village"));
+			Assert.NotNull(Icon("map_afgh_citadel"));
+			Assert.Equal(2, GameObject.Find("map_area_manager_").GetComponentsInChildren<MeshFilter>().Count(f => f.name == "MISSION_AREA:1"));
+
+			// The icons where PositionConverter puts the script's positions; the route with its normal
+			// material.
+			AssertAt(MapPosition(-2000, 3000), Icon("player"));
+			AssertAt(MapPosition(-1000, 2000), Icon("e01"));
+			AssertAt(MapPosition(0, 3500), Icon("e02"));
+			Assert.Equal("A", GameObject.Find("marker_info_my_marker:1/chara_text").GetComponent<TextMesh>().text);
+			GameObject route = GameObject.Find("ENEMY_ROUTE:route_a");
+			Assert.NotEmpty(route.GetComponent<MeshFilter>().mesh.vertices);
+			Assert.Equal("enemy_route_mate_", route.GetComponent<Renderer>().material.name);
+
+			// The later message moves the player and e01, removes e02, marker 2 and the route, and
+			// zooms the camera that follows the player to -1440 / 1000 * 42.
+			Until(() => Icon("e02") == null, "the later message");
+			Until(() => Math.Abs(GameObject.Find("IconCamera").transform.localPosition.z + 1440f / 1000 * 42) < 0.1f, "the console's zoom");
+			AssertAt(MapPosition(-500, 1750), Icon("e01"));
+			// The player's icon glides to its new place.
+			Until(() => Vector3.Distance(MapPosition(-1500, 2500), Icon("player").transform.localPosition) < 0.01f, "the player's new place");
+			Assert.Null(Icon("2"));
+			Assert.Null(GameObject.Find("ENEMY_ROUTE:route_a"));
+
+			// A tap on an enemy shows its description.
+			GameObject e01 = Icon("e01");
+			Vector3 screen = GameObject.Find("IconCamera").GetComponent<Camera>().WorldToScreenPoint(e01.transform.position);
+			Do("tap " + screen.x + " " + screen.y);
+			Frames(20);
+			Assert.Equal("Soldier", Text("desc_manager/text_transform_"));
+
+			// A drag pans the map and ends the chase of the player.
+			Transform camera = GameObject.Find("CameraSystem").transform;
+			float x = camera.localPosition.x;
+			Do("drag 900 500 700 500");
+			Frames(10);
+			Assert.True(camera.localPosition.x > x + 0.5f);
+			Assert.False(GameObject.Find("CameraSystem").GetComponent<MoveCameraSystem>().GetPlayerChase);
+
+			// A double tap steps the zoom: to the nearest view, then to the farthest, where the map
+			// tiles follow at low quality.
+			Do("tap 900 500");
+			Do("tap 900 500");
+			Until(() => GameObject.Find("IconCamera").transform.localPosition.z > -45.5f, "the double tap's zoom");
+			Do("tap 900 500");
+			Do("tap 900 500");
+			Until(() => GameObject.Find("IconCamera").transform.localPosition.z < -599f, "the second double tap's zoom");
+			Until(() => tiles.Any(t => Field<Material>(t, "main_material_").mainTexture.name.StartsWith("map_afgh_height_low-")), "low quality tiles");
+
+			// A pinch of the gesture library brings it nearer again.
+			float z = GameObject.Find("IconCamera").transform.localPosition.z;
+			IT_Gesture.RaisePinch(new PinchInfo(new Vector2(500, 300), new Vector2(700, 400), -100f));
+			Frames(30);
+			Assert.True(GameObject.Find("IconCamera").transform.localPosition.z > z + 1f);
+
+			// The map type button switches to the alert heatmap from the file host.
+			Click("map_change_");
+			Until(() => GameObject.Find("heat_map_obj") != null, "the heatmap");
+			Assert.NotNull(GameObject.Find("heat_map_obj").GetComponent<Renderer>().material.mainTexture);
+			Assert.Contains(server.Log, l => l.Contains("/heatmap/10020/alert.png"));
+		}
+	}
+
+	[Fact]
+	public void TheMapActionsReachTheConsole()
+	{
+		using (var server = StartServer())
+		using (var console = new ConsoleProcess(server.StatePath, Script))
+		{
+			DebugConsole = console;
+			Link(console);
+			Until(() => Icon("e02") == null && Icon("e01") != null && Icon("1") != null, "the script's later message");
+
+			// Once the area is shown the app asks for the collection and snipe points.
+			Until(() => Sent(console, "{\"cmd\":\"REQ_COLLECTION_SYSTEM\"}") && Sent(console, "{\"cmd\":\"REQ_SNIPE_POINT\"}"), "the requests");
+
+			// A long tap on an enemy opens the action menu: a marker at its place, then a supply drop.
+			LongTap(Icon("e01"));
+			Click("marker_set_list_[0]");
+			Until(() => Sent(console, "{\"cmd\":\"SET_MARKER\",\"p\":[-500,0,1750]}"), "SET_MARKER");
+			Frames(30);
+			LongTap(Icon("e01"));
+			Click("supply_list_[0]");
+			Until(() => Sent(console, "{\"cmd\":\"CALL_SUPPLY\",\"p\":[-500,0,1750]}"), "CALL_SUPPLY");
+
+			// A long tap on marker 1 offers its removal.
+			Frames(30);
+			LongTap(Icon("1"));
+			Click("marker_del_list_[0]");
+			Until(() => console.Commands.Any(c => c.StartsWith("{\"cmd\":\"SET_MARKER\",\"n\":\"1")), "the marker's removal");
+
+			// The helicopter button shows the landing zones; one of them is the pick-up point.
+			Frames(30);
+			Click("helicopter_icon_[0]");
+			LongTap(Icon("3"));
+			Click("pick_up_list_[0]");
+			Until(() => Sent(console, "{\"cmd\":\"CALL_HELI\",\"id\":3}"), "CALL_HELI");
+
+			// The buddy button: a snipe point, then the espionage of a base.
+			Frames(30);
+			Click("quiet_icon_[0]");
+			LongTap(GameObject.Find("marker_snipe_point_candidate:1"));
+			Click("snipe_list_[0]");
+			Until(() => Sent(console, "{\"cmd\":\"BUDDY_QUIET_SNIPE\",\"r\":90,\"p\":[-2000,150,1000]}"), "BUDDY_QUIET_SNIPE");
+			Frames(30);
+			Click("quiet_icon_[0]");
+			LongTap(Icon("map_afgh_village"));
+			Click("espionage_list_[0]");
+			Until(() => console.Commands.Any(c => c.StartsWith("{\"cmd\":\"BUDDY_QUIET_ESPIONAGE\",\"n\":\"afgh_village_cp\",\"rad\":8,")), "BUDDY_QUIET_ESPIONAGE");
+		}
+	}
+
+	[Fact]
+	public void TheMissionInfoScreenShowsTheConsolesMission()
+	{
+		using (var server = StartServer())
+		using (var console = new ConsoleProcess(server.StatePath, Script))
+		{
+			DownloadMap(server);
+			Link(console);
+			Until(() => Icon("e02") == null && Icon("e01") != null, "the script's later message");
+
+			Click("to_mission_info_button_");
+			Until(() => Application.loadedLevelName == "MissionInfo" && Text("TitleWindow/title_") != "", "the mission info");
+			Frames(60);
+			Assert.Equal("Prisoner Extraction", Text("TitleWindow/title_"));
+			Assert.Equal("Extract the prisoner", Text("TitleWindow/task_"));
+			Assert.Equal("Tranquilizer pistol", Text("TitleWindow/recommend_"));
+			Assert.Equal("Reinforcements are on alert.", Text("TitleWindow/ex_info_"));
+			Assert.Equal("00:03", Text("TitleWindow/mission_time_/time_cnt_text_"));
+			// The tasks as the later MISSION_TASK has them: done, cleared, and one still unknown.
+			string[] rows = { "Reach the village", "Find the prisoner", "Unknown" };
+			string[] states = { "task_completed", "task_clear", "task_unknown" };
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.Equal(rows[i], Text("checkpoint_list_[" + i + "]/text_"));
+				Assert.Equal(states[i], GameObject.Find("checkpoint_list_[" + i + "]/sprite_").GetComponent<tk2dSprite>().CurrentSpriteName);
+			}
+			Assert.Null(GameObject.Find("checkpoint_list_[3]"));
+			// The mission's photo from the kept photo bundle, with its caption.
+			Photo photo = UnityEngine.Object.FindObjectsOfType<Photo>().Single();
+			Assert.Equal("mb_photo_10020_001", Field<Material>(photo, "material_").mainTexture.name);
+			Assert.Equal("The prisoner", Text("Info_/text"));
+		}
+	}
+}
