@@ -32,18 +32,9 @@ public class RadarTests : UserSteps
 		var clock = Stopwatch.StartNew();
 		while (!done())
 		{
-			if (clock.Elapsed > TimeSpan.FromMinutes(2)) { DebugDump(); throw new Xunit.Sdk.XunitException("not reached: " + what); }
+			if (clock.Elapsed > TimeSpan.FromMinutes(2)) throw new Xunit.Sdk.XunitException("not reached: " + what);
 			EngineHost.Frame();
 		}
-	}
-
-	public static ConsoleProcess DebugConsole;
-	static void DebugDump()
-	{
-		if (DebugConsole != null) foreach (var l in DebugConsole.Log.Take(40)) Console.WriteLine("LOG " + l);
-		if (DebugConsole != null) foreach (var l in DebugConsole.Commands.Take(40)) Console.WriteLine("CMD " + l);
-		Console.WriteLine("level " + Application.loadedLevelName + " connected " + Common.Instance().GetManager<CompanionManager>().GetCompanion.Connected());
-		Player.Execute("dump");
 	}
 
 	static void Do(string command)
@@ -118,7 +109,6 @@ public class RadarTests : UserSteps
 		using (var server = StartServer())
 		using (var console = new ConsoleProcess(server.StatePath, Script))
 		{
-			DebugConsole = console;
 			DownloadMap(server);
 			Link(console);
 
@@ -129,6 +119,8 @@ public class RadarTests : UserSteps
 			Assert.Equal("Extract the prisoner", Text("MissionInfoController/_sub_text"));
 			Assert.Equal("Afghanistan", Text("MissionInfoController/area_/text_appoint_/text_"));
 			Assert.Equal("125000", Text("PlayerInfo/gmp_cnt_text_"));
+			Assert.Equal(Color.red, GameObject.Find("Revenge/stealth_").GetComponent<tk2dSprite>().color);
+			Assert.Equal(Color.yellow, GameObject.Find("Revenge/head_shot_").GetComponent<tk2dSprite>().color);
 			var tiles = GameObject.Find("map_pool_").GetComponentsInChildren<MapLoadingControlHigh>();
 			Assert.Equal(16, tiles.Length);
 			Assert.Contains(tiles, t => Field<GameObject>(t, "map_obj_").activeSelf
@@ -171,6 +163,8 @@ public class RadarTests : UserSteps
 			Frames(10);
 			Assert.True(camera.localPosition.x > x + 0.5f);
 			Assert.False(GameObject.Find("CameraSystem").GetComponent<MoveCameraSystem>().GetPlayerChase);
+			Click("map_player_chase_ui_");
+			Assert.True(GameObject.Find("CameraSystem").GetComponent<MoveCameraSystem>().GetPlayerChase);
 
 			// A double tap steps the zoom: to the nearest view, then to the farthest, where the map
 			// tiles follow at low quality.
@@ -202,9 +196,11 @@ public class RadarTests : UserSteps
 		using (var server = StartServer())
 		using (var console = new ConsoleProcess(server.StatePath, Script))
 		{
-			DebugConsole = console;
 			Link(console);
-			Until(() => Icon("e02") == null && Icon("e01") != null && Icon("1") != null, "the script's later message");
+			Until(() => Icon("e02") != null, "the script's icons");
+			Until(() => Icon("e02") == null && GameObject.Find("ENEMY_ROUTE:route_a") == null, "the script's later message");
+			Until(() => Vector3.Distance(MapPosition(-1500, 2500), Icon("player").transform.localPosition) < 0.001f, "the player's new place");
+			Frames(60);
 
 			// Once the area is shown the app asks for the collection and snipe points.
 			Until(() => Sent(console, "{\"cmd\":\"REQ_COLLECTION_SYSTEM\"}") && Sent(console, "{\"cmd\":\"REQ_SNIPE_POINT\"}"), "the requests");
@@ -277,5 +273,118 @@ public class RadarTests : UserSteps
 			Assert.Equal("mb_photo_10020_001", Field<Material>(photo, "material_").mainTexture.name);
 			Assert.Equal("The prisoner", Text("Info_/text"));
 		}
+	}
+
+	// ---- the rules, on the map without the link: the console's batches handed to the receiver that
+	// CompanionManager registers, in the form Companion delivers them ----
+
+	static void Receive(string json)
+	{
+		Common.Instance().GetManager<CompanionManager>().GetCompanion.OnMessageReceived(json);
+		EngineHost.Frame();
+	}
+
+	// SkeletonUI on its own (no console asked for), the mission's area shown.
+	static void MapOfTheMission()
+	{
+		Player.Start("SkeletonUI");
+		Common.Instance().setting.standalone_mode_ = true;
+		Receive("{\"cmd\":\"MISSION\",\"l\":10,\"la\":0,\"f\":0,\"m\":10020,\"sub\":\"Extract the prisoner\"}");
+		Until(() => GameObject.Find("BUILD_icons") != null && !GameObject.Find("map_fade_").GetComponent<MapFadeManager>().is_fade, "the area");
+		Frames(10);
+	}
+
+	[Fact]
+	public void IconsAreAddedMovedAndRemovedByIdAndEnemyListsComeInPages()
+	{
+		MapOfTheMission();
+		Receive("{\"cmd\":\"HOSTAGE\",\"data\":[{\"id\":\"h1\",\"p\":[800,0,0]},{\"id\":\"h2\",\"p\":[1600,0,0]}]}");
+		GameObject h1 = Icon("h1");
+		AssertAt(MapPosition(800, 0), h1);
+		AssertAt(MapPosition(1600, 0), Icon("h2"));
+		// The same id moves its icon; an id missing from the batch loses its icon; a new one gets one.
+		Receive("{\"cmd\":\"HOSTAGE\",\"data\":[{\"id\":\"h3\",\"p\":[0,0,800]},{\"id\":\"h1\",\"p\":[2400,0,0]}]}");
+		Assert.Same(h1, Icon("h1"));
+		AssertAt(MapPosition(2400, 0), h1);
+		Assert.Null(Icon("h2"));
+		AssertAt(MapPosition(0, 800), Icon("h3"));
+		Receive("{\"cmd\":\"HOSTAGE\",\"data\":null}");
+		Assert.Null(Icon("h1"));
+		Assert.Null(Icon("h3"));
+
+		// A player of another id or type replaces the icon: one player on the map.
+		Receive("{\"cmd\":\"PLAYER\",\"data\":{\"id\":\"p1\",\"t\":1,\"p\":[0,0,0],\"r\":0,\"camera\":0}}");
+		Receive("{\"cmd\":\"PLAYER\",\"data\":{\"id\":\"p2\",\"t\":4,\"p\":[800,0,0],\"r\":0,\"camera\":0}}");
+		Assert.Null(Icon("p1"));
+		Assert.Equal("kNavigation:p2", UnityEngine.Object.FindObjectsOfType<PlayerIconControl>().Single().name);
+
+		// Enemies come in pages of one list id: none is shown until all "num" pages are there, a page
+		// sent twice counts once, and a new list id starts over.
+		Receive("{\"cmd\":\"ENEMY\",\"lid\":7,\"idx\":0,\"num\":2,\"data\":[{\"id\":\"e1\",\"n\":1,\"p\":[0,0,0],\"h\":\"h\"}]}");
+		Receive("{\"cmd\":\"ENEMY\",\"lid\":7,\"idx\":0,\"num\":2,\"data\":[{\"id\":\"e1\",\"n\":1,\"p\":[0,0,0],\"h\":\"h\"}]}");
+		Assert.Null(Icon("e1"));
+		Receive("{\"cmd\":\"ENEMY\",\"lid\":7,\"idx\":1,\"num\":2,\"data\":[{\"id\":\"e2\",\"n\":1,\"p\":[800,0,0],\"h\":\"h\"}]}");
+		Assert.NotNull(Icon("e1"));
+		Assert.NotNull(Icon("e2"));
+		Receive("{\"cmd\":\"ENEMY\",\"lid\":8,\"idx\":0,\"num\":2,\"data\":[{\"id\":\"e3\",\"n\":1,\"p\":[0,0,0],\"h\":\"h\"}]}");
+		Receive("{\"cmd\":\"ENEMY\",\"lid\":9,\"idx\":1,\"num\":2,\"data\":[{\"id\":\"e4\",\"n\":1,\"p\":[0,0,0],\"h\":\"h\"}]}");
+		Receive("{\"cmd\":\"ENEMY\",\"lid\":9,\"idx\":0,\"num\":2,\"data\":[{\"id\":\"e5\",\"n\":1,\"p\":[0,0,0],\"h\":\"h\"}]}");
+		Assert.Null(Icon("e1"));
+		Assert.Null(Icon("e3"));
+		Assert.NotNull(Icon("e4"));
+		Assert.NotNull(Icon("e5"));
+	}
+
+	[Fact]
+	public void PositionsConvertToTheMapAndBack()
+	{
+		Player.Start("Void");
+		var converter = new GameObject("converter").AddComponent<PositionConverter>();
+		float height = 0;
+		// [x, height, z] in game units: 800 to a map unit, z to -y, turned by the area's angle (-45).
+		Vector3 map = converter.PositionConvert(new Dictionary<string, object> { { "p", new List<object> { 800L, 50L, -800L } } }, ref height);
+		Assert.Equal(50f, height);
+		Assert.Equal(Mathf.Sqrt(2f), map.x, 4);
+		Assert.Equal(0f, map.y, 4);
+		Assert.Equal(0f, map.z);
+		map = converter.PositionConvert(new Dictionary<string, object> { { "p", new List<object> { -1600L, 0L, 0L } } });
+		Assert.Equal(-Mathf.Sqrt(2f), map.x, 4);
+		Assert.Equal(Mathf.Sqrt(2f), map.y, 4);
+		// Back: the angle undone, 800 to a unit, rounded; z is the height, as it is.
+		Assert.Equal("\"p\":[800,7,-800]", converter.PositionConvert(new Vector3(Mathf.Sqrt(2f), 0f, 7f)));
+		Assert.Equal("\"p\":[-1600,0,0]", converter.PositionConvert(map));
+		converter.IconAdjustRotate = 0f;
+		Assert.Equal("\"p\":[400,0,-1200]", converter.PositionConvert(new Vector3(0.5f, 1.5f, 0f)));
+	}
+
+	[Fact]
+	public void TheActionMenuEnablesTheButtonsTheConsoleAllows()
+	{
+		MapOfTheMission();
+		// Entry 0 (markers) is allowed but not visible, 1 (supply) and 5 (remove all) are on; an entry
+		// past the menu's end is passed over.
+		Receive("{\"cmd\":\"MAP_ACTION_MENU\",\"data\":[{\"n\":0,\"a\":true,\"v\":false},{\"n\":1,\"a\":true,\"v\":true},{\"n\":5,\"a\":true,\"v\":true},{\"n\":40,\"a\":true,\"v\":true}]}");
+		Receive("{\"cmd\":\"HOSTAGE\",\"data\":[{\"id\":\"h1\",\"p\":[800,0,800]}]}");
+		Receive("{\"cmd\":\"MARKER\",\"data\":[{\"id\":\"m1\",\"n\":1,\"p\":[-1600,0,-1600]}]}");
+		Frames(10);
+
+		LongTap(Icon("h1"));
+		Assert.False(GameObject.Find("marker_set_list_[0]").GetComponent<UIButtonSwitch>().Switch);
+		Assert.True(GameObject.Find("supply_list_[0]").GetComponent<UIButtonSwitch>().Switch);
+		Assert.True(GameObject.Find("marker_all_del_list_[0]").GetComponent<UIButtonSwitch>().Switch);
+		// A long tap closes the open menu; on a marker the next opens its removal, under entry 0 too.
+		LongTap(Icon("1"));
+		Frames(30);
+		Assert.Null(GameObject.Find("mission_suport_"));
+		LongTap(Icon("1"));
+		Assert.False(GameObject.Find("marker_del_list_[0]").GetComponent<UIButtonSwitch>().Switch);
+		Assert.False(GameObject.Find("marker_del_list_[0]").GetComponent<Collider>().enabled);
+
+		// The menu as the game keeps sending it: the helicopter button with entry 4 and a landing zone.
+		Receive("{\"cmd\":\"LANDING_ZONE\",\"data\":[{\"n\":3,\"p\":[0,0,0],\"lv\":0}]}");
+		for (int i = 0; i < 2; i++) Receive("{\"cmd\":\"MAP_ACTION_MENU\",\"data\":[{\"n\":4,\"a\":true,\"v\":true}]}");
+		Assert.NotNull(GameObject.Find("helicopter_icon_[0]"));
+		for (int i = 0; i < 2; i++) Receive("{\"cmd\":\"MAP_ACTION_MENU\",\"data\":[{\"n\":4,\"a\":false,\"v\":true}]}");
+		Assert.Null(GameObject.Find("helicopter_icon_[0]"));
 	}
 }
