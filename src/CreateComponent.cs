@@ -24,6 +24,7 @@ public class CreateComponent : MonoBehaviour
 
 	private void Update()
 	{
+		this.MapLoading();
 	}
 
 	/// <summary>

@@ -8,21 +8,16 @@ using Xunit;
 // Map download (job 8) and cassette tapes (job 9) through their scenes, with the asset bundles of the
 // server stand-in's file host, and the rules they rest on.
 [Collection("engine")]
-public class BundleTests : IDisposable
+public class BundleTests : UserSteps
 {
 	const string DeviceId = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
 	static readonly string[] High = AssetsBundleDirectory.AdvanceLoadAssetsBundleNameListMapHigh.Select(p => p.name_).ToArray();
 
-	readonly string data = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
-	readonly string keptData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-	readonly string keptRedirect = Environment.GetEnvironmentVariable("UNITY_HOST_REDIRECT");
-	readonly ServerProcess server = new ServerProcess();
+	readonly ServerProcess server;
 
 	public BundleTests()
 	{
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
-		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", server.Host);
+		server = StartServer();
 		// What sign-in and the gate leave in the settings: the state's first user and the device server.
 		TPPSetting setting = TPPSetting.Load();
 		setting.user_name_ = "stand-in-user";
@@ -32,45 +27,18 @@ public class BundleTests : IDisposable
 		PlayerPrefs.Save();
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		EngineHost.Reset();
 		server.Dispose();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", keptData);
-		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", keptRedirect);
-		if (Directory.Exists(data)) Directory.Delete(data, true);
-	}
-
-	static void RunUntil(Func<bool> done)
-	{
-		for (int frame = 0; frame < 3000 && !done(); frame++) EngineHost.Frame();
-	}
-
-	static void Run(int frames)
-	{
-		for (int frame = 0; frame < frames; frame++) EngineHost.Frame();
-	}
-
-	// A tap on the UI item at that path, as the Player's "click".
-	static void Click(string path)
-	{
-		Assert.True(GameObject.Find(path).GetComponentInChildren<tk2dUIItem>().SimulateClick(new Vector2(Screen.width / 2f, Screen.height / 2f)), path);
-		EngineHost.Frame();
-	}
-
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<TextMesh>().text;
+		base.Dispose();
 	}
 
 	// Starts the map download with that quality button and runs until the scene has gone on.
 	static void DownloadMap(string button)
 	{
-		EngineHost.Quit();
-		EngineHost.Reset();
-		Player.Start("DownLoadMap");
+		Restart("DownLoadMap");
 		Click(button);
-		RunUntil(() => Application.loadedLevelName == "Title" || Common.Instance().GetManager<DialogManager>().isOpen);
+		RunUntil(() => Application.loadedLevelName == "Title" || Common.Instance().GetManager<DialogManager>().isOpen, 3000);
 	}
 
 	// The bundles that the app fetched from the file host that it names.
@@ -134,7 +102,7 @@ public class BundleTests : IDisposable
 		Click("OkButton");
 		Assert.Equal("The map data that is no longer used was deleted.", Text("main_info_text"));
 		Click("OkButton");
-		RunUntil(() => Application.loadedLevelName == "Title");
+		RunUntil(() => Application.loadedLevelName == "Title", 3000);
 
 		Assert.All(High, n => Assert.False(File.Exists(Path.Combine(data, n))));
 		Assert.True(File.Exists(Path.Combine(data, "map_afgh_height")));
@@ -143,17 +111,15 @@ public class BundleTests : IDisposable
 	// The tapes scene after its login chain, the first tape's tracks listed.
 	static void StartTapes()
 	{
-		EngineHost.Quit();
-		EngineHost.Reset();
-		Player.Start("CassetteTape");
-		RunUntil(() => GameObject.Find("_TrackList/_ScrollArea/contentContainer/_ItemPrefab0001") != null);
+		Restart("CassetteTape");
+		RunUntil(() => GameObject.Find("_TrackList/_ScrollArea/contentContainer/_ItemPrefab0001") != null, 3000);
 	}
 
 	// A tap on the list, which opens it, then on its item at that index, which closes it.
 	static void Choose(string list, int index)
 	{
 		Click(list + "/_ScrollArea/backgroundUIItem");
-		Run(120);
+		Frames(120);
 		Click(list + "/_ScrollArea/contentContainer/_ItemPrefab" + index.ToString("D4"));
 	}
 
@@ -173,13 +139,13 @@ public class BundleTests : IDisposable
 		Assert.Equal(new[] { "Play all", "Recording one", "Recording two" }, Items("_TrackList"));
 
 		Choose("_TrackList", 1);
-		RunUntil(() => Text("_CassettePlayer/_TrackName") == "Recording one" && Text("_CassettePlayer/_PlayTime") == "00:01/00:10");
+		RunUntil(() => Text("_CassettePlayer/_TrackName") == "Recording one" && Text("_CassettePlayer/_PlayTime") == "00:01/00:10", 3000);
 
 		// Fetched under its encrypted name, and the decrypted body is the bundle with the clip and subtitles.
 		string fetched = FetchedBundles().Single();
 		Assert.Matches("^[0-9A-F]+$", fetched);
 		Assert.Equal("Recording one. The first line of the first tape.", Text("_CassettePlayer/_Subtitles/_LocalizeText"));
-		RunUntil(() => Text("_CassettePlayer/_PlayTime") == "00:04/00:10");
+		RunUntil(() => Text("_CassettePlayer/_PlayTime") == "00:04/00:10", 3000);
 		Assert.Equal("The second line follows after a short pause.", Text("_CassettePlayer/_Subtitles/_LocalizeText"));
 	}
 
@@ -188,14 +154,14 @@ public class BundleTests : IDisposable
 	{
 		StartTapes();
 		Choose("_TapeList", 1);
-		Run(120);
+		Frames(120);
 		Assert.Equal(new[] { "Recording six" }, Items("_TrackList"));
 		Choose("_TrackList", 0);
-		RunUntil(() => Common.Instance().GetManager<DialogManager>().isOpen);
+		RunUntil(() => Common.Instance().GetManager<DialogManager>().isOpen, 3000);
 
 		Assert.Equal("ERROR CODE: 4000", Text("error_code_text"));
 		Click("OkButton");
-		Run(2);
+		Frames(2);
 		Assert.False(Common.Instance().GetManager<DialogManager>().isOpen);
 		Assert.Equal("", Text("_CassettePlayer/_TrackName"));
 	}

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using TPP.MB;
 using TPP.MB.Unity;
@@ -9,20 +8,14 @@ using Xunit;
 // The mother base view (job 6) and base security (job 7): scene MyBases as the Player loads it,
 // against the server stand-in's shipped state (the mother base, FOB 1 with a skipped cluster, FOB 2).
 [Collection("engine")]
-public class MyBasesTests : IDisposable
+public class MyBasesTests : UserSteps
 {
-	readonly string data = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
-	readonly string keptData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-	readonly string keptRedirect = Environment.GetEnvironmentVariable("UNITY_HOST_REDIRECT");
 	readonly ServerProcess server;
 
 	// Signed in as the shipped state's first user, the scene loaded and its login chain done.
 	public MyBasesTests()
 	{
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
-		server = new ServerProcess();
-		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", server.Host);
+		server = StartServer();
 		TPPSetting setting = TPPSetting.Load();
 		setting.platform_ = TPPSetting.Platform.PS4;
 		setting.user_name_ = "stand-in-user";
@@ -30,29 +23,21 @@ public class MyBasesTests : IDisposable
 		setting.device_server_ = "http://" + server.Host + "/device";
 		setting.Save();
 		Player.Start("MyBases");
-		for (int frame = 0; frame < 600 && GameObject.Find("_ItemPrefab0000") == null; frame++) EngineHost.Frame();
+		RunUntil(() => GameObject.Find("_ItemPrefab0000") != null, 600);
 		Frames(30);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		server.Dispose();
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", keptData);
-		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", keptRedirect);
-		if (Directory.Exists(data)) Directory.Delete(data, true);
+		base.Dispose();
 	}
 
-	static void Frames(int count)
+	// As the Player's click, then the dialogs' animations.
+	static new void Click(string path)
 	{
-		for (int i = 0; i < count; i++) EngineHost.Frame();
-	}
-
-	// As the Player's click: the UI item of the object at that path, then the dialogs' animations.
-	static void Click(string path)
-	{
-		Assert.True(GameObject.Find(path).GetComponentInChildren<tk2dUIItem>().SimulateClick(Vector2.zero), path);
-		Frames(60);
+		UserSteps.Click(path);
+		Frames(59);
 	}
 
 	// As the Player's tap: down one frame, up the next with the short tap.
@@ -64,11 +49,6 @@ public class MyBasesTests : IDisposable
 		Input.SetTouches(new Touch { position = position, phase = TouchPhase.Ended });
 		IT_Gesture.RaiseShortTap(position);
 		Frames(60);
-	}
-
-	static string Text(string path)
-	{
-		return GameObject.Find(path).GetComponent<TextMesh>().text;
 	}
 
 	// The cluster list as shown: name, platform count and level of each item.

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -91,11 +92,16 @@ public class RadarTests : UserSteps
 		Assert.True(Vector3.Distance(expected, icon.transform.localPosition) < 0.01f, icon.name + " at " + icon.transform.localPosition + ", not " + expected);
 	}
 
-	// A touch on the icon held for a second (a long tap) at its place on the icon camera's screen.
-	static void LongTap(GameObject icon)
+	// A touch on the icon at its place on the icon camera's screen, held that long.
+	static void Tap(GameObject icon, string seconds = "")
 	{
 		Vector3 screen = GameObject.Find("IconCamera").GetComponent<Camera>().WorldToScreenPoint(icon.transform.position);
-		Do("tap " + screen.x + " " + screen.y + " 1");
+		Do(string.Format(CultureInfo.InvariantCulture, "tap {0} {1} {2}", screen.x, screen.y, seconds));
+	}
+
+	static void LongTap(GameObject icon)
+	{
+		Tap(icon, "1");
 	}
 
 	static bool Sent(ConsoleProcess console, string command)
@@ -150,9 +156,7 @@ public class RadarTests : UserSteps
 			Assert.Null(GameObject.Find("ENEMY_ROUTE:route_a"));
 
 			// A tap on an enemy shows its description.
-			GameObject e01 = Icon("e01");
-			Vector3 screen = GameObject.Find("IconCamera").GetComponent<Camera>().WorldToScreenPoint(e01.transform.position);
-			Do("tap " + screen.x + " " + screen.y);
+			Tap(Icon("e01"));
 			Frames(20);
 			Assert.Equal("Soldier", Text("desc_manager/text_transform_"));
 
@@ -268,10 +272,19 @@ public class RadarTests : UserSteps
 				Assert.Equal(states[i], GameObject.Find("checkpoint_list_[" + i + "]/sprite_").GetComponent<tk2dSprite>().CurrentSpriteName);
 			}
 			Assert.Null(GameObject.Find("checkpoint_list_[3]"));
+			// The skills of the mission from the rules plugin: here none, and the design it gives.
+			Assert.Equal("skill_design", GameObject.Find("Skill00/sprite_").GetComponent<tk2dSprite>().CurrentSpriteName);
+			Assert.Equal("Database 104", GameObject.Find("Skill00/text_").GetComponent<LocalizeTextMesh>().Key);
+			Assert.Null(GameObject.Find("Skill01"));
 			// The mission's photo from the kept photo bundle, with its caption.
 			Photo photo = UnityEngine.Object.FindObjectsOfType<Photo>().Single();
 			Assert.Equal("mb_photo_10020_001", Field<Material>(photo, "material_").mainTexture.name);
 			Assert.Equal("The prisoner", Text("Info_/text"));
+
+			// Back on the map, the radar shows the mission's area again, from what the link has kept.
+			Click("BackButton");
+			Until(() => Application.loadedLevelName == "SkeletonUI" && Icon("map_afgh_village") != null, "the map again");
+			Assert.Equal("Prisoner Extraction", Text("MissionInfoController/_main_text"));
 		}
 	}
 

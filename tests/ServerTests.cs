@@ -9,36 +9,11 @@ using Xunit;
 // Start and boot (job 1), the gate (job 3) and the save data (job 17) against the server stand-in,
 // through the Player's start and the app's own NetworkUserData.
 [Collection("engine")]
-public class ServerTests : IDisposable
+public class ServerTests : UserSteps
 {
 	// The shipped state's first user, as sign-in leaves it in the settings.
 	const string UserName = "stand-in-user";
 	const string DeviceId = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
-
-	readonly string data = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
-	readonly string keptData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-	readonly string keptRedirect = Environment.GetEnvironmentVariable("UNITY_HOST_REDIRECT");
-
-	public ServerTests()
-	{
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", keptData);
-		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", keptRedirect);
-		if (Directory.Exists(data)) Directory.Delete(data, true);
-	}
-
-	ServerProcess Start(Action<JsonObject> edit = null)
-	{
-		var server = new ServerProcess(edit);
-		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", server.Host);
-		return server;
-	}
 
 	// What sign-in leaves (platform, user name, device id) and, when given, what the gate leaves
 	// (the device server's address), saved as the settings save themselves.
@@ -52,20 +27,10 @@ public class ServerTests : IDisposable
 		setting.Save();
 	}
 
-	static void RunUntil(Func<bool> done)
-	{
-		for (int frame = 0; frame < 1200 && !done(); frame++) EngineHost.Frame();
-	}
-
-	static string ErrorCode()
-	{
-		return GameObject.Find("error_code_text").GetComponent<TextMesh>().text;
-	}
-
 	[Fact]
 	public void BootDownloadsTheSignedInUsersDataThenGoesThroughSplashToTitle()
 	{
-		using ServerProcess server = Start();
+		using ServerProcess server = StartServer();
 		SignIn(UserName, "http://" + server.Host + "/device");
 		new AndroidSaveSystem().DoSave(new GamesData { agreement = true });
 
@@ -90,16 +55,12 @@ public class ServerTests : IDisposable
 		SignIn(UserName, "http://127.0.0.1:9/device");
 		Player.Start("Title");
 		EngineHost.Frame();
-		GameObject.Find("TitleSeaneManager/_TitleButton").GetComponent<tk2dUIItem>().SimulateClick(Vector2.zero);
-		EngineHost.Frame();
-		UnityEngine.Object.FindObjectsOfType<UniWebView>().Single(v => v.IsShown)
-			.Navigate("http://www.publisher.example/mgs5/tpp/portal/terms.php?returntoapplication=agree_mgsvgz");
+		Click("TitleSeaneManager/_TitleButton");
+		Web("http://www.publisher.example/mgs5/tpp/portal/terms.php?returntoapplication=agree_mgsvgz");
 		RunUntil(() => Common.Instance().gamedata.agreement);
 
 		// Quit and start again: Splash loads the save and, the terms agreed, goes on to Title.
-		EngineHost.Quit();
-		EngineHost.Reset();
-		Player.Start("Splash");
+		Restart("Splash");
 		RunUntil(() => Application.loadedLevelName == "Title" || Application.loadedLevelName == "Agreement");
 
 		Assert.Equal("Title", Application.loadedLevelName);
@@ -114,12 +75,11 @@ public class ServerTests : IDisposable
 	[Fact]
 	public void ChoosingAPlatformFetchesAndSavesTheServerAddressesFromTheGate()
 	{
-		using ServerProcess server = Start();
+		using ServerProcess server = StartServer();
 		SceneSettings.platform_select_ = true;
 		Player.Start("Settings");
 		var window = UnityEngine.Object.FindObjectOfType<PlatformWindow>();
-		var platforms = (tk2dUIToggleButtonGroup)typeof(PlatformWindow).GetField("_PlatformToggleBtn",
-			System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(window);
+		var platforms = Field<tk2dUIToggleButtonGroup>(window, "_PlatformToggleBtn");
 		platforms.SelectedIndex = (int)TPPSetting.Platform.XBO;
 		RunUntil(() => Common.Instance().setting.heatmap_server_.Length > 0);
 
@@ -143,7 +103,7 @@ public class ServerTests : IDisposable
 	[Fact]
 	public void EnvelopesWithAndWithoutCompressionAndSessionAreRead()
 	{
-		using ServerProcess server = Start();
+		using ServerProcess server = StartServer();
 		SignIn(UserName, "http://" + server.Host + "/device");
 		Player.Start("Void");
 		NetworkUserData network = Common.NetworkUserData;
@@ -169,14 +129,14 @@ public class ServerTests : IDisposable
 	[InlineData("empty reply", "ERROR CODE: 11003")]       // RESULT_E_MBPLAYDATA_NO_PLAYDATA: no staff list
 	public void BootStopsAtAFailedStepWithItsErrorCode(string failure, string code)
 	{
-		using ServerProcess server = Start(state => { if (failure == "empty reply") state["users"][0].AsObject().Remove("staff"); });
+		using ServerProcess server = StartServer(state => { if (failure == "empty reply") state["users"][0].AsObject().Remove("staff"); });
 		SignIn(failure == "not NOERR" ? "nobody" : UserName, "http://" + server.Host + (failure == "www.error" ? "/nowhere" : "/device"));
 
 		Player.Start("Boot");
 		RunUntil(() => Common.Instance().GetManager<DialogManager>().isOpen);
-		for (int i = 0; i < 60; i++) EngineHost.Frame();
+		Frames(60);
 
-		Assert.Equal(code, ErrorCode());
+		Assert.Equal(code, Text("error_code_text"));
 		Assert.Equal("Boot", Application.loadedLevelName);
 	}
 }

@@ -11,36 +11,23 @@ using Xunit;
 // the server stand-in, and the rules the screens rest on: the sort order, the assign preview, the
 // sale limits.
 [Collection("engine")]
-public class StaffResourcesTests : IDisposable
+public class StaffResourcesTests : UserSteps
 {
 	const string DeviceId = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
 
-	readonly string data = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
-	readonly string keptData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-	readonly string keptRedirect = Environment.GetEnvironmentVariable("UNITY_HOST_REDIRECT");
 	ServerProcess server;
 
-	public StaffResourcesTests()
+	public override void Dispose()
 	{
-		EngineHost.Reset();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
 		server?.Dispose();
-		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", keptData);
-		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", keptRedirect);
-		if (Directory.Exists(data)) Directory.Delete(data, true);
+		base.Dispose();
 	}
 
 	// The server stand-in with the first user's state changed by `edit`, and that user signed in
 	// (what sign-in and the gate leave in the settings).
 	void SignedIn(Action<JsonObject> edit)
 	{
-		server = new ServerProcess(state => edit(state["users"][0].AsObject()));
-		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", server.Host);
+		server = StartServer(state => edit(state["users"][0].AsObject()));
 		TPPSetting setting = TPPSetting.Load();
 		setting.user_name_ = "stand-in-user";
 		setting.smart_device_id_ = DeviceId;
@@ -64,25 +51,7 @@ public class StaffResourcesTests : IDisposable
 		}).ToArray());
 	}
 
-	static void RunUntil(Func<bool> done)
-	{
-		for (int frame = 0; frame < 1200 && !done(); frame++) EngineHost.Frame();
-		Assert.True(done());
-	}
-
 	static bool Active(string name) { return GameObject.Find(name) != null; }
-
-	static string Text(string path) { return GameObject.Find(path).GetComponent<TextMesh>().text; }
-
-	// As the Player's click: the UI item of the object of that name or path; false if it takes no touch.
-	static bool Click(string name)
-	{
-		var go = GameObject.Find(name);
-		var item = go.GetComponent<tk2dUIItem>() ?? go.GetComponentInChildren<tk2dUIItem>();
-		bool took = item.SimulateClick(Vector2.zero);
-		EngineHost.Frame();
-		return took;
-	}
 
 	// The list's rows from the top (its prefab's copies), by the text of one of their fields.
 	static string[] Rows(string field)
@@ -96,13 +65,13 @@ public class StaffResourcesTests : IDisposable
 	static void OpenList(string list)
 	{
 		Click(list + "/_ScrollArea/backgroundUIItem");
-		RunUntil(() => GameObject.Find("_ItemPrefab0000/_UIItem").GetComponent<Collider>().enabled);
+		Assert.True(RunUntil(() => GameObject.Find("_ItemPrefab0000/_UIItem").GetComponent<Collider>().enabled));
 	}
 
 	static void TouchOutside()
 	{
 		IT_Gesture.RaiseTouchDown(new Touch { position = new Vector2(-1000, -1000) });
-		RunUntil(() => !GameObject.Find("_ItemPrefab0000/_UIItem").GetComponent<Collider>().enabled);
+		Assert.True(RunUntil(() => !GameObject.Find("_ItemPrefab0000/_UIItem").GetComponent<Collider>().enabled));
 	}
 
 	static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
@@ -113,7 +82,7 @@ public class StaffResourcesTests : IDisposable
 	{
 		SignedIn(user => Staff(user, staff));
 		Player.Start("StaffManage");
-		RunUntil(() => Active(Tab + "SECTION_WAIT") && !Active("SceneStaffs/LoadingBackScreen"));
+		Assert.True(RunUntil(() => Active(Tab + "SECTION_WAIT") && !Active("SceneStaffs/LoadingBackScreen")));
 	}
 
 	[Fact]
@@ -125,13 +94,13 @@ public class StaffResourcesTests : IDisposable
 			(1, TPP.MB.Section.SECTION_DEVELOP, 0, 0),
 			(1, TPP.MB.Section.SECTION_SPY, 31, 0)));
 		Player.Start("StaffManage");
-		RunUntil(() =>
+		Assert.True(RunUntil(() =>
 		{
 			var number = GameObject.Find("indicator_obj_/_numText");
 			if (number != null && float.TryParse(number.GetComponent<TextMesh>().text, NumberStyles.Float, CultureInfo.InvariantCulture, out float p))
 				progress.Add(p);
 			return Active(Tab + "SECTION_WAIT") && !Active("SceneStaffs/LoadingBackScreen");
-		});
+		}));
 
 		// The progress bar only moves forward across the section query and the download.
 		Assert.Equal(progress.OrderBy(p => p), progress);
@@ -154,12 +123,12 @@ public class StaffResourcesTests : IDisposable
 		Assert.Equal("Lv.2", Text(Tab + "SECTION_COMBAT/TextLv_"));
 		var sections = Find<SectionList>();
 		Click("ArrangementIcon_");
-		RunUntil(() => sections.is_open);
+		Assert.True(RunUntil(() => sections.is_open));
 		Click("PrefabItem(Clone)-SECTION_SPY");
 		Click("PrefabItem(Clone)-SECTION_SPY");
 		Assert.True(Common.Instance().GetManager<DialogManager>().isOpen);
 		Click("OkButton");
-		RunUntil(() => !sections.gameObject.activeSelf);
+		Assert.True(RunUntil(() => !sections.gameObject.activeSelf));
 
 		Assert.Equal("Lv.1", Text(Tab + "SECTION_COMBAT/TextLv_"));
 		Assert.Equal("Lv.2", Text(Tab + "SECTION_SPY/TextLv_"));
@@ -171,7 +140,7 @@ public class StaffResourcesTests : IDisposable
 		// The next visit syncs the list, and the server keeps the new sections.
 		Application.LoadLevelAsync("StaffManage");
 		EngineHost.Frame();
-		RunUntil(() => Active(Tab + "SECTION_WAIT") && !Active("SceneStaffs/LoadingBackScreen"));
+		Assert.True(RunUntil(() => Active(Tab + "SECTION_WAIT") && !Active("SceneStaffs/LoadingBackScreen")));
 		Assert.Contains(server.Log, l => l.Contains("\"flag\":\"SYNC\"") && l.EndsWith("-> NOERR"));
 		var kept = JsonNode.Parse(File.ReadAllText(server.StatePath))["users"][0]["staff"].AsArray();
 		Assert.Equal(new[] { 5, 5, 5 }, kept.Select(s => (int)(long)s["status_s"] & 15));
@@ -191,11 +160,11 @@ public class StaffResourcesTests : IDisposable
 		Action<bool> sortByCombat = flip =>
 		{
 			Click("StaffSortIcon");
-			RunUntil(() => sort.is_open);
+			Assert.True(RunUntil(() => sort.is_open));
 			Click("SortCombat");
 			if (flip) Click("StaffSortListOrder_");
 			Click("StaffSortList_");
-			RunUntil(() => !sort.gameObject.activeSelf);
+			Assert.True(RunUntil(() => !sort.gameObject.activeSelf));
 		};
 		sortByCombat(false);
 		Assert.Equal(new[] { "Staff No.2", "Staff No.1", "Staff No.3" }, Rows("TextFirstName"));
@@ -219,7 +188,7 @@ public class StaffResourcesTests : IDisposable
 			TouchOutside();
 		}
 		Click("ArrangementIcon_");
-		RunUntil(() => Find<SectionList>().is_open);
+		Assert.True(RunUntil(() => Find<SectionList>().is_open));
 		const string Combat = "PrefabItem(Clone)-SECTION_COMBAT/", Spy = "PrefabItem(Clone)-SECTION_SPY/";
 		Func<string, bool> arrow = path => GameObject.Find(path).GetComponent<MeshRenderer>().enabled;
 
@@ -261,7 +230,7 @@ public class StaffResourcesTests : IDisposable
 		Click("_ItemPrefab" + row.ToString("D4"));
 		Click("sale_icon_");
 		// The window fades in; its picture shows at the end.
-		RunUntil(() => Active("SaleWindow") && GameObject.Find("SaleWindow/TexRender").GetComponent<MeshRenderer>().enabled);
+		Assert.True(RunUntil(() => Active("SaleWindow") && GameObject.Find("SaleWindow/TexRender").GetComponent<MeshRenderer>().enabled));
 	}
 
 	[Fact]
@@ -269,7 +238,7 @@ public class StaffResourcesTests : IDisposable
 	{
 		StartResources();
 		Common.Instance().GetManager<CompanionManager>().GetTabBlockInfo.parasite_ = true;
-		RunUntil(() => Active("_ItemPrefab0001"));
+		Assert.True(RunUntil(() => Active("_ItemPrefab0001")));
 
 		// The parasite tab is blocked: the tabs after it move up, the last stays hidden.
 		Assert.Equal(new[] { "Metal", "RawMetal", "Plants", "Vehicle", "WalkerGiar", "WeaponPlaced", "Nucleus" },
@@ -285,8 +254,8 @@ public class StaffResourcesTests : IDisposable
 		Click("count_up_button_");
 		Assert.Equal("2", Text("SaleWindow/text_count_"));
 		Assert.Equal("200", Text("SaleWindow/text_finalprice_"));
-		Assert.True(Click("ok_button_"));
-		RunUntil(() => !Active("SaleWindow"));
+		Click("ok_button_");
+		Assert.True(RunUntil(() => !Active("SaleWindow")));
 		Assert.Equal("298", Rows("text_inventory_")[2]);
 		Assert.Equal(200, TPP.MB.MotherBaseManager.GetGmp());
 		Click("sale_icon_");
@@ -297,7 +266,7 @@ public class StaffResourcesTests : IDisposable
 	public void TheSaleWindowKeepsTheCountWithinTheStockAndTheGmpUnderItsCap()
 	{
 		StartResources(user => user["resource"]["fix_resource1"][36] = 60000);
-		RunUntil(() => Active("_ItemPrefab0001"));
+		Assert.True(RunUntil(() => Active("_ItemPrefab0001")));
 
 		// Plant 5: three in stock.
 		ToSaleOf(2, 0);
@@ -307,13 +276,14 @@ public class StaffResourcesTests : IDisposable
 		Assert.Equal("1", Text("SaleWindow/text_count_"));
 		Assert.True(GameObject.Find("ok_button_").GetComponent<tk2dUIItem>().enabled);
 		Click("cancel_button_");
-		RunUntil(() => !Active("SaleWindow"));
+		Assert.True(RunUntil(() => !Active("SaleWindow")));
 
 		// Plant 6: none in stock, so the sale can't be made.
 		ToSaleOf(2, 1);
-		Assert.False(Click("ok_button_"));
+		Assert.False(GameObject.Find("ok_button_").GetComponent<tk2dUIItem>().SimulateClick(Vector2.zero));
+		EngineHost.Frame();
 		Click("cancel_button_");
-		RunUntil(() => !Active("SaleWindow"));
+		Assert.True(RunUntil(() => !Active("SaleWindow")));
 
 		// The GMP after a sale shows at most 999999990.
 		TPP.MB.Unity.ResourcesData.Get((TPP.MB.ResourceId)36).Sale(49999);

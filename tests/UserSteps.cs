@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +9,7 @@ using Xunit;
 // user's part as the Player's commands do (click, web, frames).
 public abstract class UserSteps : IDisposable
 {
-	readonly string data = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
+	protected readonly string data = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
 	readonly string keptData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 	readonly string keptRedirect = Environment.GetEnvironmentVariable("UNITY_HOST_REDIRECT");
 
@@ -18,7 +19,7 @@ public abstract class UserSteps : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", data);
 	}
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		EngineHost.Reset();
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", keptData);
@@ -26,9 +27,10 @@ public abstract class UserSteps : IDisposable
 		if (Directory.Exists(data)) Directory.Delete(data, true);
 	}
 
-	protected static ServerProcess StartServer()
+	// The server stand-in, its state changed first by `edit` if given, and the app pointed at it.
+	protected static ServerProcess StartServer(Action<JsonObject> edit = null)
 	{
-		var server = new ServerProcess();
+		var server = new ServerProcess(edit);
 		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", server.Host);
 		return server;
 	}
@@ -38,9 +40,15 @@ public abstract class UserSteps : IDisposable
 		for (int i = 0; i < count; i++) EngineHost.Frame();
 	}
 
-	protected static void RunUntil(Func<bool> done)
+	// Frames until done, at most `frames` of them; whether it is done.
+	protected static bool RunUntil(Func<bool> done, int frames = 1200)
 	{
-		for (int frame = 0; frame < 1200 && !done(); frame++) EngineHost.Frame();
+		for (int frame = 0; frame < frames; frame++)
+		{
+			if (done()) return true;
+			EngineHost.Frame();
+		}
+		return done();
 	}
 
 	// "click NAME": the tk2dUIItem of the object of that name or path (or below it), else the IMGUI
