@@ -10,7 +10,6 @@ using Xunit;
 [Collection("engine")]
 public class BundleTests : UserSteps
 {
-	const string DeviceId = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
 	static readonly string[] High = AssetsBundleDirectory.AdvanceLoadAssetsBundleNameListMapHigh.Select(p => p.name_).ToArray();
 
 	readonly ServerProcess server;

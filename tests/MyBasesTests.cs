@@ -19,7 +19,7 @@ public class MyBasesTests : UserSteps
 		TPPSetting setting = TPPSetting.Load();
 		setting.platform_ = TPPSetting.Platform.PS4;
 		setting.user_name_ = "stand-in-user";
-		setting.smart_device_id_ = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
+		setting.smart_device_id_ = DeviceId;
 		setting.device_server_ = "http://" + server.Host + "/device";
 		setting.Save();
 		Player.Start("MyBases");

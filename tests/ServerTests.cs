@@ -13,7 +13,6 @@ public class ServerTests : UserSteps
 {
 	// The shipped state's first user, as sign-in leaves it in the settings.
 	const string UserName = "stand-in-user";
-	const string DeviceId = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
 
 	// What sign-in leaves (platform, user name, device id) and, when given, what the gate leaves
 	// (the device server's address), saved as the settings save themselves.

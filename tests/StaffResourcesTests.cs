@@ -13,7 +13,6 @@ using Xunit;
 [Collection("engine")]
 public class StaffResourcesTests : UserSteps
 {
-	const string DeviceId = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
 
 	ServerProcess server;
 

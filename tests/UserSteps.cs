@@ -9,6 +9,8 @@ using Xunit;
 // user's part as the Player's commands do (click, web, frames).
 public abstract class UserSteps : IDisposable
 {
+	// The shipped state's first user's device id, as sign-in leaves it in the settings.
+	protected const string DeviceId = "NqVwYS81VP7Hb1DX8pPd5khxE3pyIgKpaUnArl63XykWZeiNNCiia3anXn9k3ksu9mI4ROnl89Sm995y";
 	protected readonly string data = Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N"));
 	readonly string keptData = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
 	readonly string keptRedirect = Environment.GetEnvironmentVariable("UNITY_HOST_REDIRECT");

@@ -95,29 +95,17 @@ public static class IT_Gesture
 	public static void RaisePinch(PinchInfo info) { if (onPinchE != null && Detecting<DualFingerDetector>()) onPinchE(info); }
 }
 
-public class BasicDetector : MonoBehaviour
+// A detector is registered while it exists; IT_Gesture holds back the events of a switched-off one.
+public class GestureDetector : MonoBehaviour
 {
 	void Awake() { IT_Gesture.detectors_.Add(this); }
 	void OnDestroy() { IT_Gesture.detectors_.Remove(this); }
 }
 
-public class TapDetector : MonoBehaviour
-{
-	void Awake() { IT_Gesture.detectors_.Add(this); }
-	void OnDestroy() { IT_Gesture.detectors_.Remove(this); }
-}
-
-public class DragDetector : MonoBehaviour
-{
-	void Awake() { IT_Gesture.detectors_.Add(this); }
-	void OnDestroy() { IT_Gesture.detectors_.Remove(this); }
-}
-
-public class DualFingerDetector : MonoBehaviour
-{
-	void Awake() { IT_Gesture.detectors_.Add(this); }
-	void OnDestroy() { IT_Gesture.detectors_.Remove(this); }
-}
+public class BasicDetector : GestureDetector { }
+public class TapDetector : GestureDetector { }
+public class DragDetector : GestureDetector { }
+public class DualFingerDetector : GestureDetector { }
 
 public class SwipeDetector : MonoBehaviour
 {
