@@ -16,6 +16,7 @@ public class AreaScroll : MonoBehaviour {
 
 	public void StopScroll() {
 		StopAllCoroutines();
+		scrolling_ = 0;
 	}
 
 	public bool allow_scrolling {
