@@ -201,7 +201,7 @@ public class AssetBundleLoader : AssetBundleLoaderBase {
 
 		yield return StartCoroutine (DownloadJsonList (AssetsBundleDirectory.DirectoryPath.Map));
 		if (null == download_map_json_) {//ダウンロードリストの取得に失敗
-			if (no_update) {
+			if (!no_update) {
 				success (AssetBundleLoaderBase.AssetListSituation.kFailure);
 			} else {
 				success (AssetBundleLoaderBase.AssetListSituation.kLocalOnly);
@@ -211,7 +211,7 @@ public class AssetBundleLoader : AssetBundleLoaderBase {
 
 		yield return StartCoroutine (DownloadJsonList (AssetsBundleDirectory.DirectoryPath.Staff));
 		if (null == download_staff_json_) {//ダウンロードリストの取得に失敗
-			if (no_update) {
+			if (!no_update) {
 				success (AssetBundleLoaderBase.AssetListSituation.kFailure);
 			} else {
 				success (AssetBundleLoaderBase.AssetListSituation.kLocalOnly);
@@ -221,7 +221,7 @@ public class AssetBundleLoader : AssetBundleLoaderBase {
 		
 		yield return StartCoroutine (DownloadJsonList (AssetsBundleDirectory.DirectoryPath.Photo));
 		if (null == download_photo_json_) {//ダウンロードリストの取得に失敗
-			if (no_update) {
+			if (!no_update) {
 				success (AssetBundleLoaderBase.AssetListSituation.kFailure);
 			} else {
 				success (AssetBundleLoaderBase.AssetListSituation.kLocalOnly);
@@ -231,7 +231,7 @@ public class AssetBundleLoader : AssetBundleLoaderBase {
 
 		yield return StartCoroutine (DownloadJsonList (AssetsBundleDirectory.DirectoryPath.Resources));
 		if (null == download_resources_json_) {//ダウンロードリストの取得に失敗
-			if (no_update) {
+			if (!no_update) {
 				success (AssetBundleLoaderBase.AssetListSituation.kFailure);
 			} else {
 				success (AssetBundleLoaderBase.AssetListSituation.kLocalOnly);

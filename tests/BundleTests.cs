@@ -107,6 +107,20 @@ public class BundleTests : UserSteps
 		Assert.True(File.Exists(Path.Combine(data, "map_afgh_height")));
 	}
 
+	// With no list from the host, the bundles kept before still serve, after a notice.
+	[Fact]
+	public void WithNoListTheKeptBundlesStillServeAfterANotice()
+	{
+		DownloadMap("map_only_low_");
+		Environment.SetEnvironmentVariable("UNITY_HOST_REDIRECT", "127.0.0.1:9");
+
+		DownloadMap("map_only_low_");
+		Assert.Equal("The download list could not be fetched.", Text("main_info_text"));
+		Click("OkButton");
+		RunUntil(() => Application.loadedLevelName == "Title", 3000);
+		Assert.Equal("Title", Application.loadedLevelName);
+	}
+
 	// The tapes scene after its login chain, the first tape's tracks listed.
 	static void StartTapes()
 	{
