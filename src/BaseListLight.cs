@@ -908,8 +908,8 @@ public class BaseListLight<T1,T2,T3> : MonoBehaviour
 			item._DataIndex = max_data_index;
 			item.SetData( data_list_[ item._DataIndex ], item.is_exist );
 			var item_pos = item.transform.localPosition;
-			// Rows are repositioned with size only, without _Margin, unlike AddItem.
-			item_pos.y = list_min + (_ItemSize.y * item._DataIndex) * -1.0f;
+			// Rows are repositioned with size plus _Margin, the same as AddItem.
+			item_pos.y = list_min + ((_ItemSize.y + _Margin) * item._DataIndex) * -1.0f;
 			item.transform.localPosition = item_pos;
 		}
 		// 上から画像落としていくのでプラスの値で差分を取る
@@ -924,7 +924,7 @@ public class BaseListLight<T1,T2,T3> : MonoBehaviour
 			item._DataIndex = min_data_index;
 			item.SetData( data_list_[ item._DataIndex ], item.is_exist );
 			var item_pos = item.transform.localPosition;
-			item_pos.y = list_min + (_ItemSize.y * item._DataIndex) * -1.0f;
+			item_pos.y = list_min + ((_ItemSize.y + _Margin) * item._DataIndex) * -1.0f;
 			item.transform.localPosition = item_pos;
 		}
 	}
