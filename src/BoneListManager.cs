@@ -299,9 +299,10 @@ public class BoneListManager : MonoBehaviour {
     private void OnCompleteFade()
     {
         if (null != call_back_){
-            // The callback is cleared after it runs, so one fade completion fires it at most once.
-            call_back_();
+            // The callback is cleared before it runs, so one fade completion fires it at most once.
+            var call_back = call_back_;
             call_back_ = null;
+            call_back();
         }
     }
 
