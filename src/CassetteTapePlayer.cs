@@ -316,7 +316,10 @@ public class CassetteTapePlayer : MonoBehaviour
     int loop_se_index_ = -1;
     public void Rewind()
     {
-        loop_se_index_ = Common.Instance().GetManager<SoundEffectService>().Play(SoundEffect.TAPE_FF_LOOP);
+        if (0 > loop_se_index_)
+        {
+            loop_se_index_ = Common.Instance().GetManager<SoundEffectService>().Play(SoundEffect.TAPE_FF_LOOP, true);
+        }
         // The step is scaled per frame: 0.1 s per frame for the first second held, then 0.3 s,
         // clamped to the tape's length.
         audio_.time = Mathf.Clamp(audio_.time - _StepTime * GetOffsetSpeed(), 0, play_time_);
@@ -324,7 +327,10 @@ public class CassetteTapePlayer : MonoBehaviour
 
     public void FastFoward()
     {
-        loop_se_index_ = Common.Instance().GetManager<SoundEffectService>().Play(SoundEffect.TAPE_FF_LOOP);
+        if (0 > loop_se_index_)
+        {
+            loop_se_index_ = Common.Instance().GetManager<SoundEffectService>().Play(SoundEffect.TAPE_FF_LOOP, true);
+        }
         audio_.time = Mathf.Clamp(audio_.time + _StepTime * GetOffsetSpeed(), 0, play_time_);
     }
 
