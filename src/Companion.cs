@@ -240,7 +240,7 @@ public class Companion : MonoBehaviour
 							}
 						}
 						decode_json+="]";
-						receiver_(decode_json);
+						if (receiver_ != null) receiver_(decode_json);
 					}
 					HeartBeat(ref heart_beat_count);
 				}
@@ -527,7 +527,7 @@ public class Companion : MonoBehaviour
 		switch (Application.systemLanguage)
 		{
 		case SystemLanguage.English: return Companion.MGGZ_LANG.LANGUAGE_ENGLISH;
-		case SystemLanguage.French: return Companion.MGGZ_LANG.LANGUAGE_ENGLISH;
+		case SystemLanguage.French: return Companion.MGGZ_LANG.LANGUAGE_FRENCH;
 		case SystemLanguage.Spanish: return Companion.MGGZ_LANG.LANGUAGE_SPANISH;
 		case SystemLanguage.Portuguese: return Companion.MGGZ_LANG.LANGUAGE_PORTUGUESE;
 		case SystemLanguage.Italian: return Companion.MGGZ_LANG.LANGUAGE_ITALIAN;
