@@ -234,8 +234,8 @@ public class CompanionManager : BaseManager
 							}
 						}
 					}
-					// The listener is called only when nothing changed in this batch.
-					if (OnUpdateMapActionMenuInfo != null && !changed)
+					// The listener is called only when something changed in this batch.
+					if (OnUpdateMapActionMenuInfo != null && changed)
 					{
 						OnUpdateMapActionMenuInfo(action_menu_info_);
 					}

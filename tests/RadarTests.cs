@@ -392,11 +392,11 @@ public class RadarTests : UserSteps
 		Assert.False(GameObject.Find("marker_del_list_[0]").GetComponent<UIButtonSwitch>().Switch);
 		Assert.False(GameObject.Find("marker_del_list_[0]").GetComponent<Collider>().enabled);
 
-		// The menu as the game keeps sending it: the helicopter button with entry 4 and a landing zone.
+		// A change of the menu: the helicopter button with entry 4 and a landing zone.
 		Receive("{\"cmd\":\"LANDING_ZONE\",\"data\":[{\"n\":3,\"p\":[0,0,0],\"lv\":0}]}");
-		for (int i = 0; i < 2; i++) Receive("{\"cmd\":\"MAP_ACTION_MENU\",\"data\":[{\"n\":4,\"a\":true,\"v\":true}]}");
+		Receive("{\"cmd\":\"MAP_ACTION_MENU\",\"data\":[{\"n\":4,\"a\":true,\"v\":true}]}");
 		Assert.NotNull(GameObject.Find("helicopter_icon_[0]"));
-		for (int i = 0; i < 2; i++) Receive("{\"cmd\":\"MAP_ACTION_MENU\",\"data\":[{\"n\":4,\"a\":false,\"v\":true}]}");
+		Receive("{\"cmd\":\"MAP_ACTION_MENU\",\"data\":[{\"n\":4,\"a\":false,\"v\":true}]}");
 		Assert.Null(GameObject.Find("helicopter_icon_[0]"));
 	}
 }
