@@ -30,6 +30,8 @@ public class DetailsItem : MonoBehaviour
 
     private Material Material_;
 
+    private IEnumerator loadFaceRoutine_;
+
     private StaffData data_;
     public int data_index;
 
@@ -55,7 +57,8 @@ public class DetailsItem : MonoBehaviour
             loaded_ = true;
             RendererFace_.GetComponent<Renderer>().enabled = false;
 
-            StartCoroutine(LoadFaceCoroutine(StaffAsset));
+            loadFaceRoutine_ = LoadFaceCoroutine(StaffAsset);
+            StartCoroutine(loadFaceRoutine_);
         }
     }
 
@@ -84,7 +87,11 @@ public class DetailsItem : MonoBehaviour
 
     public void UnloadFace()
     {
-        StopCoroutine(LoadFaceCoroutine(null));
+        if (loadFaceRoutine_ != null)
+        {
+            StopCoroutine(loadFaceRoutine_);
+            loadFaceRoutine_ = null;
+        }
         loaded_ = false;
 
         Material_.mainTexture = null;
