@@ -266,12 +266,14 @@ public class DetailsWindow : StaffManageBehaviour
 			int [] data_indexs = ItemList.ConvertAll(item => { return item.data_index; }).ToArray();
 			int lower_index = Mathf.Min(data_indexs);
 			int upper_index = Mathf.Max(data_indexs);
+			List<StaffData> data_list = GetStaffDataList();
 
 			lower.Sort((DetailsItem a, DetailsItem b) => { return (int)((a.transform.localPosition.y - b.transform.localPosition.y)*100); });
 			foreach(DetailsItem item in lower) {
 				if (--lower_index < 0) break;
 
 				item.data_index = lower_index;
+				item.Setup(StaffData.Get(data_list[lower_index].staff_index));
 				item.UnloadFace();
 				item.transform.localPosition = Vector3.up * item.data_index * -ItemHeightInterval;
 			}
@@ -281,6 +283,7 @@ public class DetailsWindow : StaffManageBehaviour
 				if (++upper_index >= DataCount) break;
 
 				item.data_index = upper_index;
+				item.Setup(StaffData.Get(data_list[upper_index].staff_index));
 				item.UnloadFace();
 				item.transform.localPosition = Vector3.up * item.data_index * -ItemHeightInterval;
 			}
