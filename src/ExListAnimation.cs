@@ -196,8 +196,9 @@ public class ExListAnimation : MonoBehaviour {
 		end_list_anim_ = false;
 		end_window_anim_ = false;
 		if (null != on_end_){
-			on_end_();
+			var on_end = on_end_;
 			on_end_ = null;
+			on_end();
 		}
 	}
 
