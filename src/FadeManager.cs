@@ -62,10 +62,10 @@ public class FadeManager : BaseManager
     }
 
     void CreateTextureFade() {
-        blackTexture = new Texture2D(32, 32, TextureFormat.ARGB32, false);
+        blackTexture = new Texture2D(1, 1, TextureFormat.ARGB32, false);
         if (blackTexture)
         {
-            // Only pixel (0,0) is set to white. DrawTexture stretches the texture over the screen
+            // The single pixel (0,0) is set to white. DrawTexture stretches the texture over the screen
             // and GUI.color supplies the tint.
             blackTexture.SetPixel(0, 0, Color.white);
             blackTexture.Apply();
