@@ -76,9 +76,10 @@ public class FadeSprites : MonoBehaviour {
     {
         if (fade_call_back_ != null)
         {
-            // The callback is cleared once it has run, so it fires at most once per fade.
-            fade_call_back_();
+            // The callback is cleared before it runs, so it fires at most once per fade.
+            Action call_back = fade_call_back_;
             fade_call_back_ = null;
+            call_back();
         }
     }
 
