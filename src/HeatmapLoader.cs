@@ -58,6 +58,14 @@ public class HeatmapLoader : MonoBehaviour
 		if(mission_id != active_mission)
 		{
 			try_count = 0;
+			if(texture_alert_ != null)
+			{
+				Destroy(texture_alert_);
+			}
+			if(texture_death_ != null)
+			{
+				Destroy(texture_death_);
+			}
 			texture_alert_ = null;
 			texture_death_ = null;
 			load_texture[0] = false;
