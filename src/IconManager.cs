@@ -1343,13 +1343,13 @@ public class IconManager : MonoBehaviour
 	{
 		bool check = false;
 
-		// Player markers are matched on the numeric "n" field, every other marker list on the
-		// string "id". An "n" entry missing from marker data fails the unboxing cast here.
+		// Player markers are matched on the numeric "n" field, or on the string "id" when "n" is
+		// missing; every other marker list is matched on the string "id".
 		if( list == marker_list_)
 		{
 			foreach(MarkerIconControl ctrl in list)
 			{
-				if( (long)data["n"] == ctrl.number_ )
+				if( data["n"] != null ? (long)data["n"] == ctrl.number_ : (string)data["id"] == ctrl.id_ )
 				{
 					check = true;
 					Vector3 position =  position_converter_.PositionConvert( data );

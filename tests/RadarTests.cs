@@ -324,6 +324,11 @@ public class RadarTests : UserSteps
 		Assert.Null(Icon("h1"));
 		Assert.Null(Icon("h3"));
 
+		// A marker without "n" is kept by its id.
+		Receive("{\"cmd\":\"MARKER\",\"data\":[{\"id\":\"m1\",\"p\":[800,0,0]}]}");
+		Receive("{\"cmd\":\"MARKER\",\"data\":[{\"id\":\"m1\",\"p\":[1600,0,0]}]}");
+		AssertAt(MapPosition(1600, 0), Icon("m1"));
+
 		// A player of another id or type replaces the icon: one player on the map.
 		Receive("{\"cmd\":\"PLAYER\",\"data\":{\"id\":\"p1\",\"t\":1,\"p\":[0,0,0],\"r\":0,\"camera\":0}}");
 		Receive("{\"cmd\":\"PLAYER\",\"data\":{\"id\":\"p2\",\"t\":4,\"p\":[800,0,0],\"r\":0,\"camera\":0}}");
