@@ -135,7 +135,8 @@ public class IndicatorManager : BaseManager
         // clears active_tag_.
         if (string.IsNullOrEmpty(active_tag_) || set_tag == active_tag_)
         {
-            active_tag_ = set_tag;
+            // A hide request while already hidden leaves the indicator unclaimed.
+            active_tag_ = (active || indicator_obj_.activeSelf) ? set_tag : null;
             if (active)
             {
                 state_col.a = init_state_alpha * 0.5f;
