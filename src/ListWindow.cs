@@ -129,9 +129,10 @@ public class ListWindow : MonoBehaviour {
 	{
 		if (null != fade_call_back_)
 		{
-			fade_call_back_.Invoke();
-			// Cleared after the call so a callback never runs twice.
+			System.Action call_back = fade_call_back_;
+			// Cleared before the call so a callback never runs twice.
 			fade_call_back_ = null;
+			call_back.Invoke();
 		}
 	}
 
