@@ -260,7 +260,7 @@ public class MapIconDescManager : MonoBehaviour{
 				ReversalHorizontal(true);
 			}
 		}
-		else if(target_pos_.x < screen_revers_min.x)
+		else if(anchor_pos_.x < screen_revers_min.x)
 		{
 			if(target_pos_.x < cvm_.ScreenLimitMinPosition.x)
 			{
