@@ -34,6 +34,7 @@ public class MapLoadingControlHigh : MonoBehaviour {
 	/// </summary>
 	private static List<MapLoadingControlHigh> loading_count_list = new List<MapLoadingControlHigh>();	//読み込み中を知る
 	private static int read_counter_ = 0;
+	private static MapLoadingControlHigh unload_owner_ = null;							//解放処理を開始したタイル
 
 	private Vector3 default_scalle = Vector3.zero;										//　通常の大きさ
 
@@ -284,6 +285,7 @@ public class MapLoadingControlHigh : MonoBehaviour {
 		read_counter_++;
 		if(read_counter_ > MaxReadCountNum){
 			read_counter_ = InvalidCountNum;
+			unload_owner_ = this;
 			return StartCoroutine(UnloadUnusedCoroutine());
 		}
 		return null;
@@ -362,6 +364,11 @@ public class MapLoadingControlHigh : MonoBehaviour {
 		if (loading_count_list.Contains(this))
 		{
 			loading_count_list.Remove(this);
+		}
+		// An unload stopped with this tile lets loads resume and is run again by the next load.
+		if (unload_owner_ == this && read_counter_ == InvalidCountNum)
+		{
+			read_counter_ = MaxReadCountNum;
 		}
 	}
 	private void OnDespawned()
