@@ -53,6 +53,7 @@ public class MapTochSystemManeger : MonoBehaviour
 	private System.Action<Vector3>		action_long_tap_pos_  ;
 
 	private Vector3	hit_point = Vector3.zero ;
+	private Vector3	map_point_ = Vector3.zero ;
 
 
 	public bool	MarkerMaskEnable
@@ -147,10 +148,12 @@ public class MapTochSystemManeger : MonoBehaviour
 	{
 		// Takes viewport coordinates (0..1), while CheckRayCast takes screen pixels.
 		ray = myCamera.ViewportPointToRay(pos);
-		// The Raycast result is ignored. On a miss, hit keeps the distance from the previous
-		// raycast that used this shared field.
-		Physics.Raycast(ray, out hit, Mathf.Infinity, map_mask);	
-		return ray.GetPoint(hit.distance);
+		// On a miss, the last ground point found here is returned.
+		if( Physics.Raycast(ray, out hit, Mathf.Infinity, map_mask) )
+		{
+			map_point_ = ray.GetPoint(hit.distance);
+		}
+		return map_point_;
 	}
 		
 	
