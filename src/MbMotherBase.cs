@@ -203,7 +203,7 @@ public class MbMotherBase : MonoBehaviour
     // "mbl/mtbs_layout00012.mbl".
     string add = "mbl/mtbs_layout" + mbs_param.m_topologyType.ToString("D5") + ".mbl";
     // The load result is not checked. On a bad signature the lists stay empty, and every cluster
-    // then averages to 0/0.
+    // then has no plants to average.
     mb_layout_.LoadSampleData(add);
 
 		// クラスタごとの座標、式典数データを初期化
@@ -251,9 +251,8 @@ public class MbMotherBase : MonoBehaviour
 		// クラスタごとの座標を求める
 		for (int cluster_index = 0; cluster_index < 7; ++cluster_index)
 		{
-			// A cluster with no visible plants divides by zero here; float division yields NaN
-			// components rather than throwing.
-			cluster_pos_.Add(sum_pos[cluster_index] / (float)cluster_num_[cluster_index]);
+			// A cluster with no visible plants keeps its zero sum as its position.
+			cluster_pos_.Add(0 < cluster_num_[cluster_index] ? sum_pos[cluster_index] / (float)cluster_num_[cluster_index] : sum_pos[cluster_index]);
 		}
 
     // コマンドクラスタを表示
