@@ -154,7 +154,7 @@ public class MissionInfoConnect : MonoBehaviour
 			}
 		}
 
-		if (skill_)
+		if (skill_ && mission_info_ != null)
 		{
 			TPP.MB.StaffSkillId[] skill_list = new TPP.MB.StaffSkillId[skill_.create_count];
 			int missionID = mission_info_.mission_;
