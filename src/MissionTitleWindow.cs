@@ -108,14 +108,12 @@ public class MissionTitleWindow : MonoBehaviour {
 							// goes in front of it so it starts the next line.
 							if(str.EndsWith("『") || str.EndsWith("「") || str.EndsWith("（")){
 								str = str.Insert((str.Length -1),"\n");
-								temp_str = string.Empty;
+								temp_str = value[i].ToString();
 							}else if(linefeed.Contains(value[i])){
 								str = str + value[i];
 								if(i+1 < value.Length){
 									if("\n" != value[i+1].ToString()){
-										// The next character is skipped here and is never added to
-										// the output.
-										i++;
+										// The next character starts the following line.
 										str = str + "\n";
 									}
 								}else{
