@@ -110,6 +110,15 @@ public class Revenge : MonoBehaviour
 		RevengeInfoUpdate( cmpanion_manager_.GetRevengeInfo );
 	}
 
+	void OnEnable()
+	{
+		if ( cmpanion_manager_ != null )
+		{
+			cmpanion_manager_.OnUpdateRevengeInfo += RevengeInfoUpdate;
+			RevengeInfoUpdate( cmpanion_manager_.GetRevengeInfo );
+		}
+	}
+
 	void OnDisable()
 	{
 		cmpanion_manager_.OnUpdateRevengeInfo -= RevengeInfoUpdate;
