@@ -55,15 +55,14 @@ public class RouteMeshCreater : MonoBehaviour {
 		vertices[1] = current_point + angle180 * width;
 		vertices_UV [1] = new Vector2( 1, 1 );
 
-        // Later segments take their direction from the current point back to the previous one,
-        // which is the reverse of the first segment's direction, so the two sides swap after the
-        // first vertex pair.
+        // Later segments take their direction from the previous point to the current one, the
+        // same as the first segment's direction, so the two sides stay on the same side.
         for ( int index = 1; index < line_count; index++ ) {
             before_point = current_point;
             current_point = points[index];
 
             // ポイントの方向ベクトルから直角方向取得
-            length = ( before_point - current_point ).normalized;
+            length = ( current_point - before_point ).normalized;
             angle90 = TwistVector( length, rad_90 );
             angle180 = TwistVector( angle90, rad_180 );
 
@@ -359,8 +358,8 @@ public class RouteMeshCreater : MonoBehaviour {
             // 最初の三角形を設定
             reverse = 1;
             indices[0] = 0;
-            indices[1] = 1;
-            indices[2] = 2;
+            indices[1] = 2;
+            indices[2] = 1;
         }
 
         for ( int index = 0; index < line_count - 1; index++ )
