@@ -115,8 +115,8 @@ public class SceneCassetteTape : SceneBase
 	
 	void LoadTape(TrackData track_data, CassetteTapeType type)
 	{
-		// Input stays paused until LoadData finishes playing; if the bundle comes back null, only
-		// the loading flag is cleared.
+		// Input stays paused until LoadData finishes playing; if the bundle comes back null, the
+		// pause and the loading flag are both cleared.
 		Common.Instance().GetManager<CommonUIManager>().InputPauseService.InputPause(true, InputPauseService.GesturePause.All);
 		current_track_ = track_data;
 		tape_type_ = type;
@@ -136,6 +136,7 @@ public class SceneCassetteTape : SceneBase
 	void LoadEnd(AssetBundle asset_bundle)
 	{
 		if (null == asset_bundle) {
+			Common.Instance().GetManager<CommonUIManager>().InputPauseService.InputPause(false, InputPauseService.GesturePause.All);
 			is_loading_ = false;
 			return;
 		}
