@@ -48,6 +48,7 @@ public class SectionList : StaffManageBehaviour
 	private bool is_close_;
 	private bool opening_;
 	private bool closing_;
+	private Coroutine close_routine_;
 	
 	//開く
 	public void Open()
@@ -64,7 +65,11 @@ public class SectionList : StaffManageBehaviour
 		Window.Open();
 
 		StartCoroutine(OpenCoroutine());
-		StopCoroutine(CloseCoroutine());
+		if (close_routine_ != null) {
+			StopCoroutine(close_routine_);
+			close_routine_ = null;
+			closing_ = false;
+		}
 	}
 	
 	private IEnumerator OpenCoroutine()
@@ -96,7 +101,7 @@ public class SectionList : StaffManageBehaviour
 
 		Window.Close();
 
-		StartCoroutine(CloseCoroutine());
+		close_routine_ = StartCoroutine(CloseCoroutine());
 		StopCoroutine(OpenCoroutine());
 	}
 	

@@ -326,6 +326,7 @@ namespace UnityEngine
         }
         // As Unity: an IEnumerator stops the coroutine running that very iterator; a name, those started by that name.
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.routine == routine); }
+        public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.methodName == methodName); }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
