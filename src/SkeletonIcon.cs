@@ -127,7 +127,7 @@ public class SkeletonIcon : MonoBehaviour
 			if (index == i) {
 				Icon_List_[i].IconSelect();
 			}
-			else if (1 < i) {
+			else if (i != (int)sceneName.MissionInfo && i != (int)sceneName.Title) {
 				// ミッション詳細、終了以外はキャンセル
 				Icon_List_[i].Cancel();
 			}
