@@ -303,8 +303,8 @@ public class SubWindow : MonoBehaviour {
 			this.scroll_speed_ *= this.scroll_rest_time_;
 			
 			// 境界線越え時の慣性無視
-			if (now_pos.x == 0 || now_pos.x == scroll_range.x
-			 || now_pos.y == 0 || now_pos.y == scroll_range.y) {
+			if ((now_pos.x == 0 || now_pos.x == scroll_range.x * -1)
+			 && (now_pos.y == 0 || now_pos.y == scroll_range.y)) {
 				this.scroll_rest_time_ = 0;
 			}
 		}
