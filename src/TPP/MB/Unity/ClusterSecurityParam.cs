@@ -238,9 +238,11 @@ namespace TPP.MB.Unity {
         tmp = GetSecuritySpecialPlatformAntitheftCountLimit( (ClusterCategory)i );
         if( tmp > mx ) mx = tmp;
       }
-      // This step compares against the common IR sensor limit, not a common antitheft limit.
-      tmp = GetSecurityCommonPlatformIrSensorCountLimit();
-      if(tmp > mx) mx = tmp;
+      // This step compares against the common antitheft limit of each cluster category.
+      for( int i = 0; i < 7; ++i ) {
+        tmp = GetSecurityCommonPlatformAntitheftCountLimit( (ClusterCategory)i );
+        if( tmp > mx ) mx = tmp;
+      }
       return mx;
     }
     public static byte GetSecurityPlatformCameraCountLimitTop() {
