@@ -65,7 +65,7 @@ public class TextManager : BaseManager
 	
 	public LocalizeFondData GetDefaultFont()
 	{
-		return _FontData[ GetLanguageDefault() ];
+		return _FontData[ GetLanguageDefault()-1 ];
 	}
 	
 	public string GetLocale()
@@ -100,7 +100,7 @@ public class TextManager : BaseManager
 	{
 		settings_ = Common.Instance ().setting;
 		LoadLanguage();
-		int language_id = (int)Application.systemLanguage;
+		int language_id = (_UseSystemLanguage || settings_.droid_language_ < 0) ? (int)Application.systemLanguage : settings_.droid_language_;
 		SetLanguage( language_id );
 		Load();
 	}
