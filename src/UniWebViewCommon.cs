@@ -81,7 +81,7 @@ public struct UniWebViewMessage
             string subFollowing = string.Empty;
             for (int i = 1; i < components.Length; i++)
             {
-                subFollowing += components[i];
+                subFollowing += (i > 1 ? "://" : "") + components[i];
             }
             
             // Only the text between the first and second '?' is read as the query; anything after
