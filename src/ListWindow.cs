@@ -140,8 +140,9 @@ public class ListWindow : MonoBehaviour {
 	{
 		if (null != scale_call_back_)
 		{
-			scale_call_back_.Invoke();
+			System.Action call_back = scale_call_back_;
 			scale_call_back_ = null;
+			call_back.Invoke();
 		}
 	}
 

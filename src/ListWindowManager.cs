@@ -176,8 +176,9 @@ public class ListWindowManager : MonoBehaviour {
 	{
 		if (null != call_back_)
 		{
-			call_back_.Invoke();
+			System.Action call_back = call_back_;
 			call_back_ = null;
+			call_back.Invoke();
 		}
 	}
 
