@@ -25,6 +25,7 @@ public class SelectItem : MonoBehaviour
 
     Material                        material_;
     ResourcesItemData               select_item_;
+    Coroutine                       load_picture_;
 
     public ResourcesItemData ListSelectItem { get{ return select_item_; } }
 
@@ -37,7 +38,7 @@ public class SelectItem : MonoBehaviour
         select_item_ = list_item;
         SetSaleIconActive(true);
         window_noneimage_text_.gameObject.SetActive(false);
-        StartCoroutine(LoadPictureCoroutine());
+        load_picture_ = StartCoroutine(LoadPictureCoroutine());
 
         SetItemNameText(list_item.param_.name);
         SetWindowText(list_item.param_.info);
@@ -46,9 +47,10 @@ public class SelectItem : MonoBehaviour
     {
         SetSaleIconActive(false);
         window_noneimage_text_.gameObject.SetActive(true);
-        // This passes a fresh iterator rather than the running one, so a load already in flight is
-        // not stopped by this line.
-        StopCoroutine(LoadPictureCoroutine());
+        if (load_picture_ != null)
+        {
+            StopCoroutine(load_picture_);
+        }
         TexRender.enabled = false;
         ItemNameActive(false);
         WindowTextActive(false);
