@@ -5,7 +5,7 @@ using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
-// Map download (job 8) and cassette tapes (job 9) through their scenes, with the asset bundles of the
+// Map download and cassette tapes through their scenes, with the asset bundles of the
 // server stand-in's file host, and the rules they rest on.
 [Collection("engine")]
 public class BundleTests : UserSteps

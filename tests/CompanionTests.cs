@@ -9,7 +9,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The companion link (job 10): sign-in, discovery and the link through Companion, and the rules of the
+// The companion link: sign-in, discovery and the link through Companion, and the rules of the
 // link's frames and silence that CoroReadStream keeps.
 [Collection("engine")]
 public class CompanionTests

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Debug pages (job 18): the IMGUI buttons pressed by their labels do what their code says.
+// Debug pages: the IMGUI buttons pressed by their labels do what their code says.
 [Collection("engine")]
 public class DebugPageTests : UserSteps
 {

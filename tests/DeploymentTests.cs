@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Deployment and rivals (job 14): the league result request, the mission icon placed on the globe by
+// Deployment and rivals: the league result request, the mission icon placed on the globe by
 // its latitude and longitude, the rival list and the battle history of a chosen rival.
 [Collection("engine")]
 public class DeploymentTests : UserSteps

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// GPS mini-game (job 15): the location searched through Input.location, a search answered by a fix at
+// GPS mini-game: the location searched through Input.location, a search answered by a fix at
 // another place, found points counted; and the path without a location.
 [Collection("engine")]
 public class GPSMiniGameTests : UserSteps

@@ -5,7 +5,7 @@ using TPP.MB.Unity;
 using UnityEngine;
 using Xunit;
 
-// The mother base view (job 6) and base security (job 7): scene MyBases as the Player loads it,
+// The mother base view and base security: scene MyBases as the Player loads it,
 // against the server stand-in's shipped state (the mother base, FOB 1 with a skipped cluster, FOB 2).
 [Collection("engine")]
 public class MyBasesTests : UserSteps

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Settings (job 3): the options saved, applied and shown again after a restart; the sign-in cleared.
+// Settings: the options saved, applied and shown again after a restart; the sign-in cleared.
 [Collection("engine")]
 public class OptionTests : UserSteps
 {

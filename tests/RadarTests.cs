@@ -8,7 +8,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The radar map (job 11), the map actions (job 12) and the mission info (job 13): the scene SkeletonUI,
+// The radar map, the map actions and the mission info: the scene SkeletonUI,
 // signed in and linked to the console stand-in that plays the example script (stubs/Console/script.txt),
 // used through the Player's commands; then the rules they rest on.
 [Collection("engine")]

@@ -6,7 +6,7 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-// Start and boot (job 1), the gate (job 3) and the save data (job 17) against the server stand-in,
+// Start and boot, the gate and the save data against the server stand-in,
 // through the Player's start and the app's own NetworkUserData.
 [Collection("engine")]
 public class ServerTests : UserSteps

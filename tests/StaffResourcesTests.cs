@@ -7,7 +7,7 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-// Staff management (job 4) and resources (job 5) through their scenes as the Player loads them, on
+// Staff management and resources through their scenes as the Player loads them, on
 // the server stand-in, and the rules the screens rest on: the sort order, the assign preview, the
 // sale limits.
 [Collection("engine")]

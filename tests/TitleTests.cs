@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Title, terms and menu (job 2): Splash calls the terms for a new user, the web view's agree or exit
+// Title, terms and menu: Splash calls the terms for a new user, the web view's agree or exit
 // answer, the menu entries and the pages that open in the web view.
 [Collection("engine")]
 public class TitleTests : UserSteps
