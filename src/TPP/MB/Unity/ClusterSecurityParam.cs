@@ -234,12 +234,12 @@ namespace TPP.MB.Unity {
       byte mx = 0;
       byte tmp;
       //種類があるからfor文
-      for( int i = 0; i < 7; ++i ) {
+      for( int i = 0; i < (int)ClusterCategory.CLUSTER_CATEGORY_COUNT_MAX; ++i ) {
         tmp = GetSecuritySpecialPlatformAntitheftCountLimit( (ClusterCategory)i );
         if( tmp > mx ) mx = tmp;
       }
       // This step compares against the common antitheft limit of each cluster category.
-      for( int i = 0; i < 7; ++i ) {
+      for( int i = 0; i < (int)ClusterCategory.CLUSTER_CATEGORY_COUNT_MAX; ++i ) {
         tmp = GetSecurityCommonPlatformAntitheftCountLimit( (ClusterCategory)i );
         if( tmp > mx ) mx = tmp;
       }
