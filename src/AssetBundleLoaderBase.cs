@@ -250,7 +250,10 @@ public abstract class AssetBundleLoaderBase : MonoBehaviour
 			{
 				yield return null;
 			}
-			onFinished( false );
+			if(onFinished != null)
+			{
+				onFinished( false );
+			}
 		}
 
 		StateChange(AssetBundleLoaderState.Wait);

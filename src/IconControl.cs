@@ -311,8 +311,7 @@ public class IconControl : IconControlBase
 		drowOrder_ = order;			//! アイコンの描画順変更
 		sprite_.spriteId = sprite_.GetSpriteIdByName(sprite_name);
 		sprite_.color = color;
-		// Fixed order for every marker; the draw order only affects colour choice, not sorting.
-		sprite_.SortingOrder = 74;
+		sprite_.SortingOrder = (int)order;
 	}
 
 	/*******************************************************************************

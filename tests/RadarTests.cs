@@ -350,6 +350,10 @@ public class RadarTests : UserSteps
 		Assert.Null(Icon("e3"));
 		Assert.NotNull(Icon("e4"));
 		Assert.NotNull(Icon("e5"));
+
+		// Each icon type is drawn in its own order: a hostage over an enemy.
+		Receive("{\"cmd\":\"HOSTAGE\",\"data\":[{\"id\":\"h4\",\"p\":[0,0,0]}]}");
+		Assert.True(Icon("h4").GetComponent<IconControl>().sprite_.SortingOrder > Icon("e4").GetComponent<IconControl>().sprite_.SortingOrder);
 	}
 
 	[Fact]

@@ -62,7 +62,7 @@ namespace SmartDevice
 		public override int DoDecode(byte[] dst, int dst_size, byte[] src, int src_size, int ofset_size, ref int decodedSize)
 		{
 			// ヘッダーからデータを抽出する
-			Buffer.BlockCopy(src, ofset_size, dst, 0, src_size - ofset_size);
+			Buffer.BlockCopy(src, ofset_size, dst, 0, Math.Min(src_size - ofset_size, dst_size));
 			// ヘッダーサイズ不正？
 			if (dst_size < HEADER_SIZE)
 			{
@@ -93,7 +93,7 @@ namespace SmartDevice
 				return (int)SmartDeviceResultType.SD_COM_RESULT_FRAMEWORK_NOT_COMPLETE;
 			}
 			// データサイズはバッファサイズ以下か？
-			if (dst_size < size)
+			if (dst_size < HEADER_SIZE + size)
 			{
 				decodedSize = 0;
 				return	(int)SmartDeviceResultType.SD_COM_RESULT_FRAMEWORK_BUF_SIZE_PLUS;

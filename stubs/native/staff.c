@@ -283,6 +283,8 @@ EXPORT void NtvSetStaffRemoveFlag(uint16_t i, BOOL on) { Staff *s = get(i); if (
 static BOOL is_unique(uint16_t i, int id) { Staff *s = get(i); return s && unique_of(s) && unique_id(s) == id; }
 EXPORT BOOL NtvIsActiveOcelot(uint16_t i) { return is_unique(i, UNIQUE_OCELOT_ACTIVE); }
 EXPORT BOOL NtvIsDeactiveOcelot(uint16_t i) { return is_unique(i, UNIQUE_OCELOT_DEACTIVE); }
+EXPORT BOOL NtvIsActiveMiller(uint16_t i) { return is_unique(i, UNIQUE_MILLER_ACTIVE); }
+EXPORT BOOL NtvIsDeactiveMiller(uint16_t i) { return is_unique(i, UNIQUE_MILLER_DEACTIVE); }
 EXPORT BOOL NtvIsQuiet(uint16_t i) { return is_unique(i, UNIQUE_QUIET); }
 EXPORT BOOL NtvIsKantoku(uint16_t i) { return is_unique(i, UNIQUE_KANTOKU); }
 

@@ -189,14 +189,13 @@ namespace TPP.MB.Unity {
 		/// アクティブミラー判定
 		/// </summary>
 		public bool is_unique_active_miller {
-			// Calls the same checks as the Ocelot properties.
-			get { return TPP.MB.StaffController.IsActiveOcelot( this.staff_index_ ); }
+			get { return TPP.MB.StaffController.IsActiveMiller( this.staff_index_ ); }
 		}
 		/// <summary>
-		/// ノンアクティブオセロット判定
+		/// ノンアクティブミラー判定
 		/// </summary>
 		public bool is_unique_deactive_miller {
-			get { return TPP.MB.StaffController.IsDeactiveOcelot( this.staff_index_ ); }
+			get { return TPP.MB.StaffController.IsDeactiveMiller( this.staff_index_ ); }
 		}
 		/// <summary>
 		/// KANTOKU判定
